@@ -24,7 +24,6 @@ namespace vd3
 		public bool ReadDataReady = false;
 		public bool WriteDataReady = false;
 		private MCU DevMCU;
-		public static int Index;
 		private System.Windows.Forms.ListViewItem CurrentItem = null;
 		private System.Windows.Forms.ListViewItem.ListViewSubItem CurrentSubItem = null;
 		private bool CancelEdit = false;
@@ -50,7 +49,7 @@ namespace vd3
 		/// Standard Modbus RTU CRC-16: start at 0xFFFF, reflected polynomial 0xA001, computed over
 		/// the first L bytes. The caller sends it low byte first, which the standard frame expects.
 		/// </summary>
-		public Int16 CRC16_2(Byte[] Buf, int L)
+		public static Int16 CRC16_2(Byte[] Buf, int L)
 		{
 			var crc = 0xFFFF;
 			for (var pos = 0; pos < L; pos++)
