@@ -238,9 +238,9 @@ namespace vd3 {
 				calc_sum = frmMain.CRC16_2(cb, 15);
 				hb = (byte)calc_sum; calc_sum >>= 8;
 				lb = (byte)calc_sum;
-				// The high byte of the CRC goes first, as in the protocol 0 write.
-				cb[15] = lb;
-				cb[16] = hb;
+				// The low byte of the CRC goes first, as in every Modbus RTU frame.
+				cb[15] = hb;
+				cb[16] = lb;
 
 				if (frmMain.fLog) {
 					s = "";

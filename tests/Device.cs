@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+namespace vd3.Tests
+{
+	/// <summary>
+	/// A fresh pseudo-serial pair (socat) with the device stand-in from stubs/ on its far end;
+	/// the program's port is Port.
+	/// </summary>
+	public sealed class Device : IDisposable
+	{
+		public readonly string Port;
+		public readonly List<string> Lines = new List<string>();
+		readonly Process socat, stub;
+
+		public Device()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "vd3-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Port = Path.Combine(dir, "A");
+			socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={dir}/A pty,raw,echo=0,link={dir}/B") { UseShellExecute = false });
+			for (int i = 0; i < 100 && !File.Exists(dir + "/B"); i++) Thread.Sleep(50);
+			stub = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe")}\" {dir}/B") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+			stub.ErrorDataReceived += (s, e) => { lock (Lines) Lines.Add("ERR " + e.Data); };
+			stub.BeginErrorReadLine();
+			stub.OutputDataReceived += (s, e) => { lock (Lines) Lines.Add(e.Data); };
+			stub.BeginOutputReadLine();
+			for (int i = 0; i < 200 && !Started; i++) Thread.Sleep(50);
+			if (!Started) throw new Exception("the device stand-in did not start");
+		}
+
+		bool Started { get { lock (Lines) return Lines.Exists(l => l != null && l.StartsWith("stand-in")); } }
+
+		public void Dispose()
+		{
+			foreach (Process p in new[] { stub, socat }) { try { p.Kill(); p.WaitForExit(2000); } catch { } }
+		}
+	}
+}
