@@ -16,13 +16,17 @@ namespace vd3.Tests
 		public readonly List<string> Lines = new List<string>();
 		readonly Process socat, stub;
 
-		public Device()
+		public Device() : this(true) { }
+
+		/// <summary>With answering false, nothing listens on the far end.</summary>
+		internal Device(bool answering)
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "vd3-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			Port = Path.Combine(dir, "A");
 			socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={dir}/A pty,raw,echo=0,link={dir}/B") { UseShellExecute = false });
 			for (int i = 0; i < 100 && !File.Exists(dir + "/B"); i++) Thread.Sleep(50);
+			if (!answering) return;
 			stub = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe")}\" {dir}/B") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
 			stub.ErrorDataReceived += (s, e) => { lock (Lines) Lines.Add("ERR " + e.Data); };
 			stub.BeginErrorReadLine();
@@ -36,7 +40,7 @@ namespace vd3.Tests
 
 		public void Dispose()
 		{
-			foreach (Process p in new[] { stub, socat }) { try { p.Kill(); p.WaitForExit(2000); } catch { } }
+			foreach (Process p in new[] { stub, socat }) { if (p != null) try { p.Kill(); p.WaitForExit(2000); } catch { } }
 		}
 	}
 }

@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace vd3.Stub
 {
-	static class Program
+	public static class Program
 	{
 		static readonly ushort[] Registers = new ushort[65536];
 		static TimeSpan ClockOffset = TimeSpan.Zero;   // device clock = PC clock + offset
