@@ -265,14 +265,12 @@ namespace vd3
                             while (sLine != null)
                             {
                                 // Element 0 is the saved item text and element 1 is the saved
-                                // visibility flag. That flag is appended to the display text
-                                // rather than used to set the checkbox.
+                                // visibility flag, which sets the checkbox.
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                // The checkbox comes from the current device table and not from
-                                // the file. The file must have no more lines than fDevices has
-                                // entries, because row n is matched to fDevices[n].
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                // Row n is applied to fDevices[n], so the file must have no more
+                                // lines than fDevices has entries.
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -297,8 +295,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -323,8 +321,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -349,8 +347,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -375,8 +373,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -401,8 +399,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -427,8 +425,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -453,8 +451,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
@@ -479,8 +477,8 @@ namespace vd3
                             while (sLine != null)
                             {
                                 sLines = Regex.Split(sLine, "::");
-                                lstFields.Items.Add(sLines[0] + " " + sLines[1]);
-                                lstFields.Items[n].Checked = frmMain.fDevices[n].FieldVisible;
+                                lstFields.Items.Add(sLines[0]);
+                                lstFields.Items[n].Checked = sLines[1] == "1";
                                 sLine = sr.ReadLine();
                                 n++;
                             }
