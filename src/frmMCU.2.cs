@@ -527,9 +527,8 @@ namespace vd3
             nudValueFloat.Maximum = new decimal(-1, -1, -1, false, 0);
             nudValueFloat.Minimum = new decimal(-1, -1, -1, true, 0);
             dtpValue.Hide();
-            // "hh" is the 12-hour format with no AM or PM designator, so 13:00 and 01:00 look the
-            // same in this picker.
-            dtpValue.CustomFormat = "hh:mm:ss dd.MM.yyyy"; 
+            // "HH" is the 24-hour hour, which btnWrite_Click parses from this text.
+            dtpValue.CustomFormat = "HH:mm:ss dd.MM.yyyy"; 
             tmrMCU.Enabled = true;            
             cmbListPage.Text = "Информация о приборе";            
             lstMCU.Items.Clear();

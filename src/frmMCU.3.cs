@@ -43,7 +43,7 @@ namespace vd3
 				}
 				if (this.DevMCU.ChanelF)
 				{
-					if (this.lstMCU.Items[4].SubItems[0].Text == "К каналу F подключен DYMETIC-1223M с адресом")
+					if (this.lstMCU.Items[4].SubItems[0].Text == "К каналу F подключен JALNENOR-1223M с адресом")
 					{
 						this.DevMCU.IdF = 1;
 						this.DevMCU.AdderF = (byte)int.Parse(this.lstMCU.Items[4].SubItems[1].Text);
@@ -61,11 +61,11 @@ namespace vd3
 				}
 				if (this.DevMCU.ChanelMD)
 				{
-					if (this.lstMCU.Items[5].SubItems[0].Text == "К каналу МД подключен DYMETIC-1261 с адресом")
+					if (this.lstMCU.Items[5].SubItems[0].Text == "К каналу МД подключен JALNENOR-1261 с адресом")
 					{
 						this.DevMCU.IdMD = 1;
 					}
-					else if (this.lstMCU.Items[5].SubItems[0].Text == "К каналу МД подключен DYMETIC-1223M с адресом")
+					else if (this.lstMCU.Items[5].SubItems[0].Text == "К каналу МД подключен JALNENOR-1223M с адресом")
 					{
 						this.DevMCU.IdMD = 2;
 					}
@@ -531,6 +531,8 @@ namespace vd3
 				{
 					this.DevMCU.Protocol = 0;
 				}
+				// With protocol 0 the page shows row 0 only; the other settings keep DevMCU's values.
+				if (this.lstMCU.Items.Count < 5) break;
 				this.DevMCU.Addres = int.Parse(this.lstMCU.Items[1].SubItems[1].Text);
 				switch (int.Parse(this.lstMCU.Items[2].SubItems[1].Text))
 				{
@@ -570,11 +572,10 @@ namespace vd3
 				}
 				this.DevMCU.StopBits = (byte)int.Parse(this.lstMCU.Items[4].SubItems[1].Text);
 				break;
-			// Clock page. Mode is 1 only for "включен", spelled here without "ё", unlike the
-			// alarms page.
+			// Clock page. Mode is 1 only for "включён", as the row's editor offers it.
 			case 7:
 			{
-				if (this.lstMCU.Items[0].SubItems[1].Text == "включен")
+				if (this.lstMCU.Items[0].SubItems[1].Text == "включён")
 				{
 					this.DevMCU.Mode = 1;
 				}
@@ -582,6 +583,8 @@ namespace vd3
 				{
 					this.DevMCU.Mode = 0;
 				}
+				this.DevMCU.DateReport = (byte)int.Parse(this.lstMCU.Items[1].SubItems[1].Text);
+				this.DevMCU.HourReport = (byte)int.Parse(this.lstMCU.Items[2].SubItems[1].Text);
 				// The clock row is read as "hh:mm:ss dd.mm.yy": the part before the space is split
 				// on ':' and the part after it on '.'. A value with no space makes array[1] throw
 				// IndexOutOfRange.

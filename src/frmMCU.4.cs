@@ -272,11 +272,11 @@ namespace vd3
                                         lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.N2));
                                         lstMCU.Items.Add("диоксид углерода, мол. %");
                                         lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.CO2));
-                                        lstMCU.Items.Add("сероводород, мол. %");
-                                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.H2S));
                                         lstMCU.Items.Add("кислород, мол. %");
                                         lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.O2));
-                                        lstMCU.Items.Add("водяной пар");
+                                        lstMCU.Items.Add("сероводород, мол. %");
+                                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.H2S));
+                                        lstMCU.Items.Add("вода");
                                         lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.H2O));
                                         lstMCU.Items.Add("барометрическое давление Pbar, кПа");
                                         lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompGaz.Pbar));
@@ -516,68 +516,13 @@ namespace vd3
                                 else
                                     lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("пар неопознан");
                                 //------------------------------------------------
-                                if (DevMCU.TypePar < 2)
-                                {
-                                    // The label text also carries the coefficient, so it appears
-                                    // twice in this row.
-                                    lstMCU.Items.Add("коэффициент сухости" + String.Format("{0:F6}", DevMCU.CompPar.Coefficient));
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompPar.Coefficient));
-                                    lstMCU.Items.Add("температура (Tcw) холодной воды, °С");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompPar.Tcw));
-                                    lstMCU.Items.Add("давление (Pcw) холодной воды, кПа");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompPar.Pcw));
-                                }
+                                if (DevMCU.TypePar < 2) AddParRows();
                                 break;
                             //--------------------------------------------------------------------------------
                             case 0x01: // Компонентный состав для воды
                                        //--------------------------------------------------------------------------------
                                 lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("вода");
-                                // When the flag is true, density comes from a density meter and
-                                // the constant is not shown. When it is false, the constant value
-                                // is shown.
-                                if (DevMCU.CompWater.RoChannel0)
-                                {
-                                    lstMCU.Items.Add("Плотность канал 1 рассчитывается по плотномеру");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
-                                }
-                                else
-                                {
-                                    lstMCU.Items.Add("Плотность канала 1 рассчитывается по константе");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel0));
-                                }
-                                //------------------------------------------
-                                if (DevMCU.CompWater.RoChannel1)
-                                {
-                                    lstMCU.Items.Add("Плотность канал 2 рассчитывается по плотномеру");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
-                                }
-                                else
-                                {
-                                    lstMCU.Items.Add("Плотность канала 2 рассчитывается по константе");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel1));
-                                }
-                                //------------------------------------------
-                                if (DevMCU.CompWater.RoChannel2)
-                                {
-                                    lstMCU.Items.Add("Плотность канал 3 рассчитывается по плотномеру");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
-                                }
-                                else
-                                {
-                                    lstMCU.Items.Add("Плотность канала 3 рассчитывается по константе");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel2));
-                                }
-                                //------------------------------------------
-                                if (DevMCU.CompWater.RoChannel3)
-                                {
-                                    lstMCU.Items.Add("Плотность канал 4 рассчитывается по плотномеру");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
-                                }
-                                else
-                                {
-                                    lstMCU.Items.Add("Плотность канала 4 рассчитывается по константе");
-                                    lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel3));
-                                }
+                                AddWaterRows();
                                 break;
                         }
                         break;
@@ -666,7 +611,7 @@ namespace vd3
                         }
                         else if (DevMCU.TypeChannel1 == 1)
                         {
-                            lstMCU.Items.Add("Давление канала 2 измеряется по входу AIN0");
+                            lstMCU.Items.Add("Давление канала 2 измеряется по входу AIN1");
                             lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
                         }
                         else if (DevMCU.TypeChannel1 == 2)
@@ -793,7 +738,7 @@ namespace vd3
                         else if (DevMCU.Mode == 1)
                         {
                             lstMCU.Items.Add("Режим поверки");
-                            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("включен");
+                            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("включён");
                         }
                         else
                         {
@@ -862,5 +807,72 @@ namespace vd3
             }
         }
 
+        /// <summary>
+        /// Steam rows of the medium page, from DevMCU.CompPar.
+        /// </summary>
+        private void AddParRows()
+        {
+            // The label text also carries the coefficient, so it appears
+            // twice in this row.
+            lstMCU.Items.Add("коэффициент сухости" + String.Format("{0:F6}", DevMCU.CompPar.Coefficient));
+            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompPar.Coefficient));
+            lstMCU.Items.Add("температура (Tcw) холодной воды, °С");
+            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompPar.Tcw));
+            lstMCU.Items.Add("давление (Pcw) холодной воды, кПа");
+            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompPar.Pcw));
+        }
+
+        /// <summary>
+        /// Water rows of the medium page: each channel's density source, from DevMCU.CompWater.
+        /// </summary>
+        private void AddWaterRows()
+        {
+            // When the flag is true, density comes from a density meter and
+            // the constant is not shown. When it is false, the constant value
+            // is shown.
+            if (DevMCU.CompWater.RoChannel0)
+            {
+                lstMCU.Items.Add("Плотность канал 1 рассчитывается по плотномеру");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
+            }
+            else
+            {
+                lstMCU.Items.Add("Плотность канала 1 рассчитывается по константе");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel0));
+            }
+            //------------------------------------------
+            if (DevMCU.CompWater.RoChannel1)
+            {
+                lstMCU.Items.Add("Плотность канал 2 рассчитывается по плотномеру");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
+            }
+            else
+            {
+                lstMCU.Items.Add("Плотность канала 2 рассчитывается по константе");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel1));
+            }
+            //------------------------------------------
+            if (DevMCU.CompWater.RoChannel2)
+            {
+                lstMCU.Items.Add("Плотность канал 3 рассчитывается по плотномеру");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
+            }
+            else
+            {
+                lstMCU.Items.Add("Плотность канала 3 рассчитывается по константе");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel2));
+            }
+            //------------------------------------------
+            if (DevMCU.CompWater.RoChannel3)
+            {
+                lstMCU.Items.Add("Плотность канал 4 рассчитывается по плотномеру");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("-");
+            }
+            else
+            {
+                lstMCU.Items.Add("Плотность канала 4 рассчитывается по константе");
+                lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.CompWater.ConstRoChannel3));
+            }
+        }
     }
 }

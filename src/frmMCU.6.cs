@@ -389,6 +389,10 @@ namespace vd3
 
 						lstMCU.Items.Add("Итоговая сумма, мол. %");	lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", S));
 						break;
+					// Steam and water get their rows as the read page shows them.
+					case 13: AddParRows(); break;
+					case 14: AddParRows(); break;
+					case 15: AddWaterRows(); break;
 					// For standards 7 to 12 the list is cleared to row 0 and nothing is added, so
 					// the page shows only the first row.
 					case 7: break;
@@ -434,9 +438,9 @@ namespace vd3
                     }
                     else
                     {
-                        // Combo index 1 appends the selected row index minus 4 here as well. For
-                        // row 9 this appends "5".
-                        if (cmbValue.SelectedIndex == 1) lstMCU.Items[lstMCU.SelectedIndices[0]].Text = "Давление канала 2 " + cmbValue.Text + (lstMCU.SelectedIndices[0] - 4).ToString();
+                        // Combo index 1 appends the selected row index minus 8 here, so row 9
+                        // names input AIN1.
+                        if (cmbValue.SelectedIndex == 1) lstMCU.Items[lstMCU.SelectedIndices[0]].Text = "Давление канала 2 " + cmbValue.Text + (lstMCU.SelectedIndices[0] - 8).ToString();
                         else lstMCU.Items[lstMCU.SelectedIndices[0]].Text = "Давление канала 2 " + cmbValue.Text;
                         lstMCU.Items[lstMCU.SelectedIndices[0]].SubItems[1].Text = "-";
                     }

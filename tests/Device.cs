@@ -12,7 +12,7 @@ namespace vd3.Tests
 	/// </summary>
 	public sealed class Device : IDisposable
 	{
-		public readonly string Port;
+		public readonly string Port, FarEnd;
 		public readonly List<string> Lines = new List<string>();
 		readonly Process socat, stub;
 
@@ -24,10 +24,11 @@ namespace vd3.Tests
 			string dir = Path.Combine(Path.GetTempPath(), "vd3-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			Port = Path.Combine(dir, "A");
-			socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={dir}/A pty,raw,echo=0,link={dir}/B") { UseShellExecute = false });
-			for (int i = 0; i < 100 && !File.Exists(dir + "/B"); i++) Thread.Sleep(50);
+			FarEnd = Path.Combine(dir, "B");
+			socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={Port} pty,raw,echo=0,link={FarEnd}") { UseShellExecute = false });
+			for (int i = 0; i < 100 && !File.Exists(FarEnd); i++) Thread.Sleep(50);
 			if (!answering) return;
-			stub = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe")}\" {dir}/B") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+			stub = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStub.exe")}\" {FarEnd}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
 			stub.ErrorDataReceived += (s, e) => { lock (Lines) Lines.Add("ERR " + e.Data); };
 			stub.BeginErrorReadLine();
 			stub.OutputDataReceived += (s, e) => { lock (Lines) Lines.Add(e.Data); };

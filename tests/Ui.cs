@@ -16,8 +16,10 @@ namespace vd3.Tests
 		public static T Get<T>(object form, string name) => (T)form.GetType().GetField(name, All).GetValue(form);
 
 		/// <summary>Runs an event handler such as btnWrite_Click(sender, EventArgs).</summary>
-		public static void Raise(object form, string handler) =>
-			form.GetType().GetMethod(handler, All).Invoke(form, new object[] { null, EventArgs.Empty });
+		public static void Raise(object form, string handler) => Call(form, handler, null, EventArgs.Empty);
+
+		public static void Call(object form, string method, params object[] args) =>
+			form.GetType().GetMethod(method, All).Invoke(form, args);
 
 		/// <summary>Pumps messages until cond holds or ms pass; returns cond.</summary>
 		public static bool WaitFor(Func<bool> cond, int ms = 5000)
