@@ -1,19 +1,29 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
 namespace vd3.Tests
 {
-	public class MainWindowTests
+	public class MainWindowTests : IClassFixture<Device>
 	{
+		readonly Device device;
+		public MainWindowTests(Device device) { this.device = device; }
+
 		[Fact]
-		public void MenuOpensEachDialogAndLogSwitch()
+		public void SettingsAndMenuOpenEachDialog()
 		{
-			frmMain.devProtocol = 0;   // the clock dialog then needs no device
-			frmMain.devName = "/nonexistent";
+			frmMain.devProtocol = 1;
+			frmMain.devName = device.Port;
 			using (var main = new frmMain())
 			{
 				main.Show();
+				Ui.Get<ComboBox>(main, "cmbBaud").Text = "19200";
+				Ui.Get<NumericUpDown>(main, "nudAddr").Value = 7;
+				Ui.Get<ComboBox>(main, "cmbProtocol").Text = "0";
+				Ui.Get<ComboBox>(main, "cmbModel").Text = "5102.2";
+				Assert.Equal((19200, 7, 0, "5102.2"), (frmMain.devBaud, frmMain.Addr, frmMain.devProtocol, frmMain.TypeDevice));
+				Ui.Get<ComboBox>(main, "cmbBaud").Text = "9600";
 				Assert.IsType<frmArchive>(Ui.Modal(main, () => Ui.Get<ToolStripMenuItem>(main, "mnuArchive").PerformClick()));
 				Assert.IsType<frmArchive>(Ui.Modal(main, () => Ui.Get<ToolStripMenuItem>(main, "mnuArchiveData").PerformClick()));
 				Assert.IsType<frmDateTime>(Ui.Modal(main, () => Ui.Get<ToolStripMenuItem>(main, "mnuDateTime").PerformClick()));
@@ -27,14 +37,18 @@ namespace vd3.Tests
 		}
 
 		[Fact]
-		public void LogLinesReachTheMainWindow()
+		public void DialogFramesReachTheMainWindowLog()
 		{
+			frmMain.devProtocol = 1;
+			frmMain.devName = device.Port;
 			using (var main = new frmMain())
 			{
 				main.Show();
-				lock (frmMain.LogString) frmMain.LogString.Add("строка журнала");
+				Ui.Get<ToolStripMenuItem>(main, "mnuLog").PerformClick();
+				Ui.Modal(main, () => Ui.Get<ToolStripMenuItem>(main, "mnuDateTime").PerformClick());
+				Ui.Get<ToolStripMenuItem>(main, "mnuLog").PerformClick();
 				var log = Ui.Get<ListBox>(main, "lstLog");
-				Assert.True(Ui.WaitFor(() => log.Items.Contains("строка журнала")));
+				Assert.True(Ui.WaitFor(() => log.Items.Cast<string>().Any(l => l.Contains("(Чтение даты и времени)"))));
 			}
 		}
 
