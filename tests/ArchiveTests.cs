@@ -67,10 +67,10 @@ namespace vd3.Tests
 		{
 			using (var main = Start(device.Port))
 			{
-				int moves = device.Lines.Count(l => l != null && l.Contains("archive moved"));
+				int moves = device.Count("archive moved");
 				var list = Request(main, "mnuArchiveData", "Час", new DateTime(2024, 5, 1), new DateTime(2024, 5, 1), 22, 23);
 				Assert.Equal(new[] { Expected(new DateTime(2024, 5, 1, 22, 0, 0)), Expected(new DateTime(2024, 5, 1, 23, 0, 0)) }, new[] { Row(list, 0), Row(list, 1) });
-				Assert.Equal(moves + 1, device.Lines.Count(l => l != null && l.Contains("archive moved")));
+				Assert.Equal(moves + 1, device.Count("archive moved"));
 				Assert.False(frmMain.ArchiveStart);
 			}
 		}

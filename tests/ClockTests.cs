@@ -19,7 +19,7 @@ namespace vd3.Tests
 			Ui.Get<DateTimePicker>(f, "dtpD").Value.Date + Ui.Get<DateTimePicker>(f, "dtpT").Value.TimeOfDay;
 
 		void AssertNear(DateTime expected, DateTime shown) =>
-			Assert.True((shown - expected).TotalSeconds >= 0 && (shown - expected).TotalSeconds < 3, shown + " " + string.Join("\n", device.Lines) + string.Join("\n", frmMain.LogString));
+			Assert.True((shown - expected).TotalSeconds >= 0 && (shown - expected).TotalSeconds < 3, shown + " " + device + string.Join("\n", frmMain.LogString));
 
 		[Fact]
 		public void Protocol1WritesAndReadsTheDeviceClock()

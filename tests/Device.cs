@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace vd3.Tests
@@ -13,7 +14,7 @@ namespace vd3.Tests
 	public sealed class Device : IDisposable
 	{
 		public readonly string Port, FarEnd;
-		public readonly List<string> Lines = new List<string>();
+		readonly List<string> Lines = new List<string>();
 		readonly Process socat, stub;
 
 		public Device() : this(true) { }
@@ -37,7 +38,12 @@ namespace vd3.Tests
 			if (!Started) throw new Exception("the device stand-in did not start");
 		}
 
-		bool Started { get { lock (Lines) return Lines.Exists(l => l != null && l.StartsWith("stand-in")); } }
+		bool Started => Count("stand-in listening") > 0;
+
+		/// <summary>How many of the stand-in's lines contain what; its output arrives on another thread.</summary>
+		public int Count(string what) { lock (Lines) return Lines.Count(l => l != null && l.Contains(what)); }
+
+		public override string ToString() { lock (Lines) return string.Join("\n", Lines); }
 
 		public void Dispose()
 		{
