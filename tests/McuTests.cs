@@ -241,8 +241,6 @@ namespace vd3.Tests
 			using (var f = Open())
 			{
 				Page(f, 7);
-				List(f).Items[3].SubItems[1].Text = "12:00:00 01.01.2024";   // the unit's registers start empty
-				Write(f);
 				Choose(f, 0, 1, "включён");
 				Number(f, 1, 25);
 				Number(f, 2, 14);

@@ -20,6 +20,9 @@ namespace vd3.Stub
 		{
 			SerialPort port = new SerialPort(args[0], 9600, Parity.None, 8, StopBits.One);
 			port.Open();
+			DateTime now = Clock();   // the unit's clock starts at the stand-in's: seconds … year in 4702…4707
+			int[] clock = { now.Second, now.Minute, now.Hour, now.Day, now.Month, now.Year };
+			for (int i = 0; i < 6; i++) Registers[4702 + i] = (ushort)clock[i];
 			Console.WriteLine("stand-in listening on " + args[0]);
 			List<byte> frame = new List<byte>();
 			DateTime last = DateTime.Now;
@@ -68,7 +71,7 @@ namespace vd3.Stub
 				SetClock(new DateTime(2000 + f[7], f[8], f[9], f[10], f[11], f[12]));
 				return Log(hex, "protocol 0: clock set to " + Clock());
 			}
-						int sum = frmMain.CRC16_2(f, f.Length - 2);
+			int sum = frmMain.CRC16_2(f, f.Length - 2);
 			if (f[f.Length - 2] != (byte)sum || f[f.Length - 1] != (byte)(sum >> 8)) return Log(hex, "bad CRC, ignored");
 			int reg = f[2] << 8 | f[3], count = f[4] << 8 | f[5];
 			List<byte> a = new List<byte> { f[0], f[1] };
