@@ -532,31 +532,31 @@ namespace vd3
                         lstMCU.Items.Clear();
 
                         lstMCU.Items.Add("Qmin 1 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin1));
                         lstMCU.Items.Add("Qmin 2 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin2.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin2));
                         lstMCU.Items.Add("Qmin 3 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin3.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin3));
                         lstMCU.Items.Add("Qmin 4 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin4.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmin4));
                         //------------------------
                         lstMCU.Items.Add("Qmax 1 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax1));
                         lstMCU.Items.Add("Qmax 2 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax2.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax2));
                         lstMCU.Items.Add("Qmax 3 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax3.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax3));
                         lstMCU.Items.Add("Qmax 4 канал, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax4.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Qmax4));
                         //----------
                         lstMCU.Items.Add("Tmin, °С");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Tmin.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Tmin));
                         lstMCU.Items.Add("Tmax, °С");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Tmax.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Tmax));
                         lstMCU.Items.Add("Pmin, кПа");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Pmin.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Pmin));
                         lstMCU.Items.Add("Pmax, кПА");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Pmax.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Pmax));
                         break;
                     //--------------------------------------------------------------------------------
                     case 5: // Настройки каналов измерений
@@ -564,18 +564,18 @@ namespace vd3
                         lstMCU.Items.Clear();
                         //---------------------------------------------
                         lstMCU.Items.Add("Вес импульса для канала 1 - коэффициент C0");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C0.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C0));
                         lstMCU.Items.Add("Вес импульса для канала 2 - коэффициент C1");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C1));
                         lstMCU.Items.Add("Вес импульса для канала 3 - коэффициент C2");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C2.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C2));
                         lstMCU.Items.Add("Вес импульса для канала 4 - коэффициент C3");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C3.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.C3));
                         //---------------------------------------------
                         if (DevMCU.TypeChannel0 == 0)
                         {
                             lstMCU.Items.Add("Плотность (температура) канала 1 задаётся константой");
-                            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Channel0.ToString()));
+                            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Channel0));
                         }
                         else if (DevMCU.TypeChannel0 == 1)
                         {
@@ -596,18 +596,18 @@ namespace vd3
                         // The AIN0 calibration rows are always listed, whichever source is chosen
                         // for channel 1.
                         lstMCU.Items.Add("Поправка тока 4 мА по AIN0");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka4mA_AIN0.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka4mA_AIN0));
                         lstMCU.Items.Add("Значение плотности (температуры) для 4 мА по AIN0");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val4mA_AIN0.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val4mA_AIN0));
                         lstMCU.Items.Add("Поправка тока 20 мА по AIN0");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka20mA_AIN0.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka20mA_AIN0));
                         lstMCU.Items.Add("Значение плотности (температуры) для 20 мА по AIN0");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val20mA_AIN0.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val20mA_AIN0));
                         //---------------------------------------------
                         if (DevMCU.TypeChannel1 == 0)
                         {
                             lstMCU.Items.Add("Давление канала 2 задаётся константой");
-                            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Channel1.ToString()));
+                            lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Channel1));
                         }
                         else if (DevMCU.TypeChannel1 == 1)
                         {
@@ -628,13 +628,13 @@ namespace vd3
                         // The AIN1 calibration rows are likewise always listed, whatever
                         // TypeChannel1 is.
                         lstMCU.Items.Add("Поправка тока 4 мА по AIN1");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka4mA_AIN1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka4mA_AIN1));
                         lstMCU.Items.Add("Значение давления для 4 мА по AIN1");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val4mA_AIN1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val4mA_AIN1));
                         lstMCU.Items.Add("Поправка тока 20 мА по AIN1");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka20mA_AIN1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Popravka20mA_AIN1));
                         lstMCU.Items.Add("Значение давления для 20 мА по AIN1");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val20mA_AIN1.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.Val20mA_AIN1));
                         break;
                     //--------------------------------------------------------------------------------
                     case 6: // Режим поверки
@@ -666,16 +666,16 @@ namespace vd3
                             lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add("выключен");
                         //---------------------
                         lstMCU.Items.Add("Договорной Qmin, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogQmin.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogQmin));
                         lstMCU.Items.Add("Договорной Qmax, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogQmax.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogQmax));
                         lstMCU.Items.Add("Договорная температура Tдог, °С");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogT.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogT));
                         lstMCU.Items.Add("Договорное давление Pдог, кПа");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogP.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogP));
                         //---------------------
                         lstMCU.Items.Add("Поверочный расход Qпов, м3/ч");
-                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogQ.ToString()));
+                        lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", DevMCU.DogQ));
                         break;
                     //--------------------------------------------------------------------------------
                     case 7: // Настройки канала управления

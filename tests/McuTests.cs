@@ -178,7 +178,7 @@ namespace vd3.Tests
 				Page(f, 3);
 				for (int row = 0; row < 12; row++) Edit(f, row, 1, e => ((NumericUpDown)e).Value = row + 0.25m);
 				WriteAndReadBack(f, 3);
-				Assert.Equal("11,25", Value(f, 11));
+				Assert.Equal("11,250000", Value(f, 11));
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace vd3.Tests
 				Edit(f, 13, 1, e => ((NumericUpDown)e).Value = 16m);
 				WriteAndReadBack(f, 4);
 				Assert.Equal("Давление канала 2 измеряется по входу AIN1", List(f).Items[9].Text);
-				Assert.Equal("7,5", Value(f, 4));
+				Assert.Equal("7,500000", Value(f, 4));
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace vd3.Tests
 				Choose(f, 2, 1, "включён");
 				Edit(f, 6, 1, e => ((NumericUpDown)e).Value = 20.5m);
 				WriteAndReadBack(f, 5);
-				Assert.Equal(new[] { "включён", "выключен", "включён", "20,5" }, new[] { 0, 1, 2, 6 }.Select(r => Value(f, r)));
+				Assert.Equal(new[] { "включён", "выключен", "включён", "20,500000" }, new[] { 0, 1, 2, 6 }.Select(r => Value(f, r)));
 			}
 		}
 
