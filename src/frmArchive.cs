@@ -81,92 +81,94 @@ namespace vd3 {
 
                 SerialPort DeviceConnector = new SerialPort(frmMain.devName, frmMain.devBaud, Parity.None, frmMain.devData, StopBits.One);
                 DeviceConnector.Open();
-
-                // Function 0x10, register 0x000A, 3 words, 6 bytes: year, 0x0A, day, month, 0xFF,
-                // hour. This is the same layout as the clock write.
-                cb[0] = (byte)frmMain.Addr;
-                cb[1] = 0x10;
-                cb[2] = 0x00;
-                cb[3] = 0x0A;
-                if (cmbTypeRequest.Text == "Час") {
-                    frmMain.YY = (byte)(dtpDate1.Value.Year - 2000);
-                    frmMain.MM = (byte)(dtpDate1.Value.Month);
-                    frmMain.DD = (byte)(dtpDate1.Value.Day);
-                    frmMain.HH = (byte)nmrHour1.Value;
-                    frmMain.Hour0 = (byte)nmrHour1.Value;
-                    frmMain.Hour1 = (byte)nmrHour2.Value;
-                    frmMain.TypeArchive = 0;
-                }
-                else if (cmbTypeRequest.Text == "День") {
-                    frmMain.YY = (byte)(dtpDate1.Value.Year - 2000);
-                    frmMain.MM = (byte)(dtpDate1.Value.Month);
-                    frmMain.DD = (byte)(dtpDate1.Value.Day);
-                    frmMain.HH = 0xFF;
-                    frmMain.Hour0 = 0xFF;
-                    frmMain.Hour1 = 0xFF;
-                    frmMain.TypeArchive = 1;
-                }
-                else {
-                    frmMain.YY = (byte)(dtpDate1.Value.Year - 2000);
-                    frmMain.MM = (byte)(dtpDate1.Value.Month);
-                    frmMain.DD = 0xFF;
-                    frmMain.HH = 0xFF;
-                    frmMain.Hour0 = 0xFF;
-                    frmMain.Hour1 = 0xFF;
-                    frmMain.TypeArchive = 2;
-                }
-
-                //Установка начальных значений даты и времени
-                cb[4] = 0x00;
-                cb[5] = 0x03;
-                cb[6] = 0x06;
-                cb[7] = frmMain.YY;
-                cb[8] = 0x0A;
-                cb[9] = frmMain.DD;
-                cb[10] = frmMain.MM;
-                cb[11] = 0xFF;
-                cb[12] = frmMain.HH;
-
-                // контрольная сумма
-                int calc_sum = frmMain.CRC16_2(cb, 13);
-                // The low byte of the CRC goes first, e.g. 0x1234 is sent as 34 12.
-                byte hb = (byte)calc_sum;
-                calc_sum >>= 8;
-                byte lb = (byte)calc_sum;
-                cb[13] = hb;
-                cb[14] = lb;
-
-                if (frmMain.fLog) {
-                    string s = "";
-                    for (int i = 0; i < 15; i++) {
-                        string sh = cb[i].ToString("X");
-                        if (sh.Length == 1) sh = "0" + sh;
-                        s += sh;
+                try {
+                    // Function 0x10, register 0x000A, 3 words, 6 bytes: year, 0x0A, day, month, 0xFF,
+                    // hour. This is the same layout as the clock write.
+                    cb[0] = (byte)frmMain.Addr;
+                    cb[1] = 0x10;
+                    cb[2] = 0x00;
+                    cb[3] = 0x0A;
+                    if (cmbTypeRequest.Text == "Час") {
+                        frmMain.YY = (byte)(dtpDate1.Value.Year - 2000);
+                        frmMain.MM = (byte)(dtpDate1.Value.Month);
+                        frmMain.DD = (byte)(dtpDate1.Value.Day);
+                        frmMain.HH = (byte)nmrHour1.Value;
+                        frmMain.Hour0 = (byte)nmrHour1.Value;
+                        frmMain.Hour1 = (byte)nmrHour2.Value;
+                        frmMain.TypeArchive = 0;
                     }
-                    frmMain.LogString.Add(DateTime.Now.ToString() + "    (Переход на дату запроса)   " + s + ".");
-                }
+                    else if (cmbTypeRequest.Text == "День") {
+                        frmMain.YY = (byte)(dtpDate1.Value.Year - 2000);
+                        frmMain.MM = (byte)(dtpDate1.Value.Month);
+                        frmMain.DD = (byte)(dtpDate1.Value.Day);
+                        frmMain.HH = 0xFF;
+                        frmMain.Hour0 = 0xFF;
+                        frmMain.Hour1 = 0xFF;
+                        frmMain.TypeArchive = 1;
+                    }
+                    else {
+                        frmMain.YY = (byte)(dtpDate1.Value.Year - 2000);
+                        frmMain.MM = (byte)(dtpDate1.Value.Month);
+                        frmMain.DD = 0xFF;
+                        frmMain.HH = 0xFF;
+                        frmMain.Hour0 = 0xFF;
+                        frmMain.Hour1 = 0xFF;
+                        frmMain.TypeArchive = 2;
+                    }
 
-                DeviceConnector.Write(cb, 0, 15);
-                // Fixed wait; replies of 20 bytes or more are neither read nor logged.
-                System.Threading.Thread.Sleep(200);
+                    //Установка начальных значений даты и времени
+                    cb[4] = 0x00;
+                    cb[5] = 0x03;
+                    cb[6] = 0x06;
+                    cb[7] = frmMain.YY;
+                    cb[8] = 0x0A;
+                    cb[9] = frmMain.DD;
+                    cb[10] = frmMain.MM;
+                    cb[11] = 0xFF;
+                    cb[12] = frmMain.HH;
 
-                int c_buf = DeviceConnector.BytesToRead;
-                if (c_buf > 0 && c_buf < 20) {
-                    // The reply overwrites cb and is only logged.
-                    DeviceConnector.Read(cb, 0, c_buf);
+                    // контрольная сумма
+                    int calc_sum = frmMain.CRC16_2(cb, 13);
+                    // The low byte of the CRC goes first, e.g. 0x1234 is sent as 34 12.
+                    byte hb = (byte)calc_sum;
+                    calc_sum >>= 8;
+                    byte lb = (byte)calc_sum;
+                    cb[13] = hb;
+                    cb[14] = lb;
 
                     if (frmMain.fLog) {
                         string s = "";
-                        for (int i = 0; i < c_buf; i++) {
+                        for (int i = 0; i < 15; i++) {
                             string sh = cb[i].ToString("X");
                             if (sh.Length == 1) sh = "0" + sh;
                             s += sh;
                         }
-                        frmMain.LogString.Add(DateTime.Now.ToString() + "    (Ответ)   " + s + ".");
+                        frmMain.LogString.Add(DateTime.Now.ToString() + "    (Переход на дату запроса)   " + s + ".");
+                    }
+
+                    DeviceConnector.Write(cb, 0, 15);
+                    // Fixed wait; replies of 20 bytes or more are neither read nor logged.
+                    System.Threading.Thread.Sleep(200);
+
+                    int c_buf = DeviceConnector.BytesToRead;
+                    if (c_buf > 0 && c_buf < 20) {
+                        // The reply overwrites cb and is only logged.
+                        DeviceConnector.Read(cb, 0, c_buf);
+
+                        if (frmMain.fLog) {
+                            string s = "";
+                            for (int i = 0; i < c_buf; i++) {
+                                string sh = cb[i].ToString("X");
+                                if (sh.Length == 1) sh = "0" + sh;
+                                s += sh;
+                            }
+                            frmMain.LogString.Add(DateTime.Now.ToString() + "    (Ответ)   " + s + ".");
+                        }
                     }
                 }
-
-                DeviceConnector.Close();
+                finally {
+                    DeviceConnector.Close();
+                }
 			}
             else {
             }

@@ -45,37 +45,41 @@ namespace vd3 {
 				}
 				SerialPort DeviceConnector = new SerialPort(frmMain.devName, frmMain.devBaud, Parity.None, frmMain.devData, StopBits.One);
 				DeviceConnector.Open();
-				DeviceConnector.Write(cb,0,8);
-				// Fixed wait, then only bytes already received are read, over the request in cb.
-				System.Threading.Thread.Sleep(300);
+				try {
+					DeviceConnector.Write(cb,0,8);
+					// Fixed wait, then only bytes already received are read, over the request in cb.
+					System.Threading.Thread.Sleep(300);
 
-				int c_buf = DeviceConnector.BytesToRead;
-				if(c_buf > 0 && c_buf < 100) {
-					DeviceConnector.Read(cb,0,c_buf);
-					// Bytes are taken as plain numbers and joined year first, e.g. cb[4]=24,
-					// cb[3]=3, cb[6]=15 give "2024.3.15". Parse throws on values that form no
-					// valid date or time.
-					if(cb[2] == 6) {
-						string DataString = "20" + String.Format("{0:00}",cb[4]) + "." + cb[3].ToString() + "." + cb[6].ToString();
-						DateTime dt = DateTime.Parse(DataString);
-						dtpD.Value = dt;
+					int c_buf = DeviceConnector.BytesToRead;
+					if(c_buf > 0 && c_buf < 100) {
+						DeviceConnector.Read(cb,0,c_buf);
+						// Bytes are taken as plain numbers and joined year first, e.g. cb[4]=24,
+						// cb[3]=3, cb[6]=15 give "2024.3.15". Parse throws on values that form no
+						// valid date or time.
+						if(cb[1] == 3 && cb[2] == 6) {
+							string DataString = "20" + String.Format("{0:00}",cb[4]) + "." + cb[3].ToString() + "." + cb[6].ToString();
+							DateTime dt = DateTime.Parse(DataString);
+							dtpD.Value = dt;
 
-						DataString = cb[5].ToString() + ":" + cb[8].ToString() + ":" + cb[7].ToString();
-						dt = DateTime.Parse(DataString);
-						dtpT.Value = dt;
+							DataString = cb[5].ToString() + ":" + cb[8].ToString() + ":" + cb[7].ToString();
+							dt = DateTime.Parse(DataString);
+							dtpT.Value = dt;
+						}
+						else {
+							// An unexpected reply, no reply, or 100 bytes or more falls back to the PC
+							// clock.
+							dtpD.Value = DateTime.Now;
+							dtpT.Value = DateTime.Now;
+						}
 					}
 					else {
-						// An unexpected reply, no reply, or 100 bytes or more falls back to the PC
-						// clock.
 						dtpD.Value = DateTime.Now;
 						dtpT.Value = DateTime.Now;
 					}
 				}
-				else {
-					dtpD.Value = DateTime.Now;
-					dtpT.Value = DateTime.Now;
+				finally {
+					DeviceConnector.Close();
 				}
-				DeviceConnector.Close();
 			}
 			else {
 				dtpD.Value = DateTime.Now;
@@ -117,31 +121,35 @@ namespace vd3 {
 				}
 				SerialPort DeviceConnector = new SerialPort(frmMain.devName, frmMain.devBaud, Parity.None, frmMain.devData, StopBits.One);
 				DeviceConnector.Open();
-				DeviceConnector.Write(cb,0,8);
-				System.Threading.Thread.Sleep(300);
+				try {
+					DeviceConnector.Write(cb,0,8);
+					System.Threading.Thread.Sleep(300);
 
-				int c_buf = DeviceConnector.BytesToRead;
-				if(c_buf > 0 && c_buf < 100) {
-					DeviceConnector.Read(cb,0,c_buf);
-					if(cb[2] == 6) {
-						string DataString = "20" + String.Format("{0:00}", cb[4]) + "." + cb[3].ToString() + "." + cb[6].ToString();
-						DateTime dt = DateTime.Parse(DataString);
-						dtpD.Value = dt;
+					int c_buf = DeviceConnector.BytesToRead;
+					if(c_buf > 0 && c_buf < 100) {
+						DeviceConnector.Read(cb,0,c_buf);
+						if(cb[1] == 3 && cb[2] == 6) {
+							string DataString = "20" + String.Format("{0:00}", cb[4]) + "." + cb[3].ToString() + "." + cb[6].ToString();
+							DateTime dt = DateTime.Parse(DataString);
+							dtpD.Value = dt;
 
-						DataString = cb[5].ToString() + ":" + cb[8].ToString() + ":" + cb[7].ToString();
-						dt = DateTime.Parse(DataString);
-						dtpT.Value = dt;
+							DataString = cb[5].ToString() + ":" + cb[8].ToString() + ":" + cb[7].ToString();
+							dt = DateTime.Parse(DataString);
+							dtpT.Value = dt;
+						}
+						else {
+							dtpD.Value = DateTime.Now;
+							dtpT.Value = DateTime.Now;
+						}
 					}
 					else {
 						dtpD.Value = DateTime.Now;
 						dtpT.Value = DateTime.Now;
 					}
 				}
-				else {
-					dtpD.Value = DateTime.Now;
-					dtpT.Value = DateTime.Now;
+				finally {
+					DeviceConnector.Close();
 				}
-				DeviceConnector.Close();
 			}
 			else {
 

@@ -15,6 +15,7 @@ namespace vd3
         /// </summary>
         private void WriteToMCU()
         {
+            SerialPort port = null;
             try
             {
                 WriteTypeReady = 0;
@@ -24,7 +25,7 @@ namespace vd3
                 int a = 0;
                 // A new port is opened for each write, so nothing else may hold frmMain.devName
                 // open while this runs, or Open throws and is logged below.
-                SerialPort port = new SerialPort(frmMain.devName, BAUDRATE, Parity.None, 8, StopBits.One);
+                port = new SerialPort(frmMain.devName, BAUDRATE, Parity.None, 8, StopBits.One);
                 
                 port.Open();
                
@@ -512,6 +513,7 @@ namespace vd3
                 // Any failure, whether the port cannot open or a write fails, is only logged. The
                 // caller learns of it only through the log.
                 frmMain.LogString.Add(Ex.ToString());
+                if (port != null) port.Dispose();
             }
             WriteDataReady = true;
         }

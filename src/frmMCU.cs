@@ -81,6 +81,7 @@ namespace vd3
 			Int16 CRC;
 			Union un;
 			un = new Union();
+			SerialPort DevPort = null;
 
 			try
 			{
@@ -89,7 +90,7 @@ namespace vd3
 				ReadTypeReady = PORT_BUSY;
 				// A new port is opened and closed for each request. If Open throws, the error
 				// branch below reports OPEN_PORT_ERROR.
-				SerialPort DevPort = new SerialPort(frmMain.devName, BAUDRATE, Parity.None, BITSDATA, StopBits.One);
+				DevPort = new SerialPort(frmMain.devName, BAUDRATE, Parity.None, BITSDATA, StopBits.One);
 				DevPort.Open();
 				switch (Index)
 				{
@@ -118,9 +119,11 @@ namespace vd3
 							DevPort.Read(Buf, 0, Len);
 							// The last two received bytes hold the CRC. The check only runs when
 							// Len is above zero. A one-byte reply would make the index Len - 2
-							// negative and throw, which ends up in the catch block.
+							// negative and throw, which ends up in the catch block. A reply that is
+							// not the registers asked for, such as an exception reply (function
+							// 0x83), is reported as CRC_ERROR too.
 							CRC = CRC16_2(Buf, Len - 2);
-							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								// Reply layout: address, function and byte count occupy bytes 0 to
 								// 2, so register data starts at Buf[3]. Each 16-bit register is
@@ -174,7 +177,7 @@ namespace vd3
 						{
 							DevPort.Read(Buf, 0, Len);
 							CRC = CRC16_2(Buf, Len - 2);
-							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								// A channel's Id is updated only when that channel is enabled. A
 								// disabled channel keeps the Id from an earlier read.
@@ -240,7 +243,7 @@ namespace vd3
 							{
 								DevPort.Read(Buf, 0, Len);
 								CRC = CRC16_2(Buf, Len - 2);
-								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 								{
 									if (DevMCU.Code == 2)
 									{
@@ -369,7 +372,7 @@ namespace vd3
 							{
 								DevPort.Read(Buf, 0, Len);
 								CRC = CRC16_2(Buf, Len - 2);
-								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 								{
 									for (int i = 0; i < 12; i++)
 									{
@@ -425,7 +428,7 @@ namespace vd3
 							{
 								DevPort.Read(Buf, 0, Len);
 								CRC = CRC16_2(Buf, Len - 2);
-								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 								{
 									DevMCU.TypeChannel1 = Buf[3];
 									DevMCU.TypeChannel0 = Buf[4];
@@ -496,7 +499,7 @@ namespace vd3
 						{
 							DevPort.Read(Buf, 0, Len);
 							CRC = CRC16_2(Buf, Len - 2);
-							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								if (Buf[3] == 1) DevMCU.bQ = true; else DevMCU.bQ = false;
 								if (Buf[4] == 1) DevMCU.bCalibr = true; else DevMCU.bCalibr = false;
@@ -547,7 +550,7 @@ namespace vd3
 						{
 							DevPort.Read(Buf, 0, Len);
 							CRC = CRC16_2(Buf, Len - 2);
-							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								DevMCU.Protocol = Buf[4];
 								DevMCU.Addres = Buf[6];
@@ -588,7 +591,7 @@ namespace vd3
 						{
 							DevPort.Read(Buf, 0, Len);
 							CRC = CRC16_2(Buf, Len - 2);
-							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1])
+							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								DevMCU.Mode = Buf[4];
 								DevMCU.DateReport = Buf[6];
@@ -619,15 +622,14 @@ namespace vd3
 						}
 						break;
 				}
-				// The port is closed only on the normal path. If a Read or parse step throws, the
-				// exception skips Close and Dispose, so the port can stay held until it is
-				// collected.
+				// If a Read or parse step throws, the catch block below releases the port.
 				DevPort.Close();
 				DevPort.Dispose();
 			}
 			catch (Exception ex)
 			{
 				ReadTypeReady = OPEN_PORT_ERROR;
+				if (DevPort != null) DevPort.Dispose();
 				// LogString belongs to frmMain. Exceptions from parsing, not only from opening the
 				// port, are also reported as OPEN_PORT_ERROR.
 				frmMain.LogString.Add(ex.ToString());

@@ -210,8 +210,9 @@ namespace vd3 {
 			while (fDevices[n + 2].FieldName != "") n++;
 			DateTime dt = new DateTime(2000 + YY, MM, DD == 0xFF ? 1 : DD, HH == 0xFF ? 0 : HH, 0, 0);
 			DateTime end = TypeArchive == 0 ? ArchiveDT2.Date.AddHours(Hour1) : TypeArchive == 1 ? ArchiveDT2.Date : new DateTime(ArchiveDT2.Year, ArchiveDT2.Month, 1);
+			SerialPort DeviceConnector = null;
 			try {
-				SerialPort DeviceConnector = new SerialPort(devName, devBaud, Parity.None, devData, StopBits.One);
+				DeviceConnector = new SerialPort(devName, devBaud, Parity.None, devData, StopBits.One);
 				DeviceConnector.Open();
 				for (; dt <= end; dt = TypeArchive == 0 ? dt.AddHours(1) : TypeArchive == 1 ? dt.AddDays(1) : dt.AddMonths(1)) {
 					if (!ArchiveStart) {
@@ -230,7 +231,7 @@ namespace vd3 {
 						break;
 					}
 					int crc = CRC16_2(cb, c_buf - 2);
-					if ((byte)crc != cb[c_buf - 2] || (byte)(crc >> 8) != cb[c_buf - 1]) {
+					if ((byte)crc != cb[c_buf - 2] || (byte)(crc >> 8) != cb[c_buf - 1] || cb[1] != 0x03 || cb[2] != 2 + 4 * n) {
 						lock (LogString) LogString.Add(DateTime.Now.ToString() + "    Ошибка контрольной суммы.");
 						break;
 					}
@@ -249,6 +250,7 @@ namespace vd3 {
 			}
 			catch (Exception ex) {
 				lock (LogString) LogString.Add(ex.ToString());
+				if (DeviceConnector != null) DeviceConnector.Close();
 			}
 			ArchiveStart = false;
 			ReadFlag = false;

@@ -76,7 +76,7 @@ namespace vd3.Tests
 		}
 
 		[Fact]
-		public void NoAnswerIsLoggedAndStopsTheRead()
+		public void NoOrFaultyAnswerIsLoggedAndStopsTheRead()
 		{
 			using (var silent = new Device(false))
 			using (var main = Start(silent.Port))
@@ -84,6 +84,14 @@ namespace vd3.Tests
 				var list = Request(main, "mnuArchive", "Час", new DateTime(2024, 3, 15), new DateTime(2024, 3, 15), 0, 23);
 				Assert.Empty(list.Items);
 				Assert.Contains(Ui.Get<ListBox>(main, "lstLog").Items.Cast<string>(), l => l.EndsWith("Устройство не отвечает."));
+				byte[] moved = Device.Crc(1, 0x10, 0x00, 0x0A, 0x00, 0x03);
+				silent.Answer(moved, Device.Crc(1, 0x83, 0x02));        // an exception reply to the record read
+				list = Request(main, "mnuArchive", "Час", new DateTime(2024, 3, 15), new DateTime(2024, 3, 15), 0, 0);
+				Assert.Empty(list.Items);
+				Assert.Contains(Ui.Get<ListBox>(main, "lstLog").Items.Cast<string>(), l => l.EndsWith("Ошибка контрольной суммы."));
+				silent.Answer(moved, new byte[] { 1 });                 // one byte: the read throws
+				Request(main, "mnuArchive", "Час", new DateTime(2024, 3, 15), new DateTime(2024, 3, 15), 0, 0);
+				Assert.False(silent.Held());
 			}
 		}
 

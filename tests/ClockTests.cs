@@ -43,6 +43,28 @@ namespace vd3.Tests
 		}
 
 		[Fact]
+		public void FaultyClockRepliesReleaseThePort()
+		{
+			frmMain.devProtocol = 1;
+			byte[] month13 = Device.Crc(1, 3, 6, 13, 24, 10, 15, 0, 0);
+			using (var silent = new Device(false))
+			using (var f = new frmDateTime())
+			{
+				frmMain.devName = silent.Port;
+				silent.Answer(month13);
+				Assert.ThrowsAny<Exception>(() => Ui.Raise(f, "frmDateTime_Load"));   // reads on opening
+				Assert.False(silent.Held());
+				silent.Answer(month13);
+				Assert.ThrowsAny<Exception>(() => Ui.Raise(f, "btnReadDT_Click"));
+				Assert.False(silent.Held());
+				silent.Answer(Device.Crc(1, 0x83, 0x06));               // "busy": the PC clock is shown
+				DateTime asked = DateTime.Now;
+				Ui.Raise(f, "btnReadDT_Click");
+				AssertNear(asked, Shown(f));
+			}
+		}
+
+		[Fact]
 		public void Protocol0WriteIsReadBackWithProtocol1()
 		{
 			var written = new DateTime(2025, 11, 30, 23, 58, 1);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 
@@ -42,6 +43,43 @@ namespace vd3.Tests
 
 		/// <summary>How many of the stand-in's lines contain what; its output arrives on another thread.</summary>
 		public int Count(string what) { lock (Lines) return Lines.Count(l => l != null && l.Contains(what)); }
+
+		/// <summary>Whether this process still holds Port open.</summary>
+		public bool Held()
+		{
+			var find = Process.Start(new ProcessStartInfo("find", $"-L /proc/{Process.GetCurrentProcess().Id}/fd -maxdepth 1 -samefile {Port}") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+			string found = find.StandardOutput.ReadToEnd();
+			find.WaitForExit();
+			return found.Trim() != "";
+		}
+
+		/// <summary>frame followed by its Modbus CRC, low byte first.</summary>
+		public static byte[] Crc(params byte[] frame)
+		{
+			int crc = frmMain.CRC16_2(frame, frame.Length);
+			return frame.Concat(new[] { (byte)crc, (byte)(crc >> 8) }).ToArray();
+		}
+
+		/// <summary>With nothing answering, answers the program's next frames in turn, as a faulty device would.</summary>
+		public void Answer(params byte[][] answers) => new Thread(() => {
+			try
+			{
+				using (var line = new SerialPort(FarEnd))
+				{
+					line.Open();
+					line.DiscardInBuffer();   // frames that went unanswered before
+					foreach (byte[] a in answers)
+					{
+						while (line.BytesToRead == 0) Thread.Sleep(5);
+						Thread.Sleep(50);
+						line.DiscardInBuffer();
+						line.Write(a, 0, a.Length);
+					}
+					Thread.Sleep(500);
+				}
+			}
+			catch { }   // the pair is gone
+		}) { IsBackground = true }.Start();
 
 		public override string ToString() { lock (Lines) return string.Join("\n", Lines); }
 

@@ -295,6 +295,8 @@ namespace vd3.Tests
 					line.Write(new byte[] { 0xFF, 0x03, 0x02, 0x00, 0x00 }, 0, 5);
 				}
 				ReadFails(f, -2, () => Ui.Raise(f, "btnRead_Click"));
+				silent.Answer(Device.Crc(0xFF, 0x83, 0x02));            // an exception reply
+				ReadFails(f, -2, () => Ui.Raise(f, "btnRead_Click"));
 				frmMain.devName = "/nonexistent";
 				ReadFails(f, -4, () => Ui.Raise(f, "btnRead_Click"));  // no port
 			}
