@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.IO.Ports;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -289,11 +288,7 @@ namespace vd3.Tests
 			{
 				frmMain.devName = silent.Port;
 				ReadFails(f, -1, f.Show);                               // no answer
-				using (var line = new SerialPort(silent.FarEnd))        // noise on the line
-				{
-					line.Open();
-					line.Write(new byte[] { 0xFF, 0x03, 0x02, 0x00, 0x00 }, 0, 5);
-				}
+				silent.Answer(new byte[] { 0xFF, 0x03, 0x02, 0x00, 0x00 });   // noise on the line
 				ReadFails(f, -2, () => Ui.Raise(f, "btnRead_Click"));
 				silent.Answer(Device.Crc(0xFF, 0x83, 0x02));            // an exception reply
 				ReadFails(f, -2, () => Ui.Raise(f, "btnRead_Click"));
