@@ -61,25 +61,29 @@ namespace vd3.Tests
 		}
 
 		/// <summary>With nothing answering, answers the program's next frames in turn, as a faulty device would.</summary>
-		public void Answer(params byte[][] answers) => new Thread(() => {
-			try
-			{
-				using (var line = new SerialPort(FarEnd))
+		public void Answer(params byte[][] answers)
+		{
+			var line = new SerialPort(FarEnd);
+			line.Open();   // before the program writes, so that its frame is not taken for a stale one
+			line.DiscardInBuffer();   // frames that went unanswered before
+			new Thread(() => {
+				try
 				{
-					line.Open();
-					line.DiscardInBuffer();   // frames that went unanswered before
-					foreach (byte[] a in answers)
+					using (line)
 					{
-						while (line.BytesToRead == 0) Thread.Sleep(5);
-						Thread.Sleep(50);
-						line.DiscardInBuffer();
-						line.Write(a, 0, a.Length);
+						foreach (byte[] a in answers)
+						{
+							while (line.BytesToRead == 0) Thread.Sleep(5);
+							Thread.Sleep(50);
+							line.DiscardInBuffer();
+							line.Write(a, 0, a.Length);
+						}
+						Thread.Sleep(500);
 					}
-					Thread.Sleep(500);
 				}
-			}
-			catch { }   // the pair is gone
-		}) { IsBackground = true }.Start();
+				catch { }   // the pair is gone
+			}) { IsBackground = true }.Start();
+		}
 
 		public override string ToString() { lock (Lines) return string.Join("\n", Lines); }
 
