@@ -390,7 +390,7 @@ namespace vd3
 						lstMCU.Items.Add("Итоговая сумма, мол. %");	lstMCU.Items[lstMCU.Items.Count - 1].SubItems.Add(String.Format("{0:F6}", S));
 						break;
 					// Steam and water get their rows as the read page shows them.
-					case 13: AddParRows(); break;
+					case 13:
 					case 14: AddParRows(); break;
 					case 15: AddWaterRows(); break;
 					// For standards 7 to 12 the list is cleared to row 0 and nothing is added, so

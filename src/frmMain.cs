@@ -246,10 +246,11 @@ namespace vd3 {
 					}
 					lock (Records) Records.Add(r);
 				}
-				DeviceConnector.Close();
 			}
 			catch (Exception ex) {
 				lock (LogString) LogString.Add(ex.ToString());
+			}
+			finally {
 				if (DeviceConnector != null) DeviceConnector.Close();
 			}
 			ArchiveStart = false;
