@@ -28,19 +28,19 @@ namespace vd3
                 // and rebuilds lstMCU.
                 switch (ReadTypeReady)
                 {
-                    case -4: // Порт занят или отсутствует
+                    case OPEN_PORT_ERROR: // Порт занят или отсутствует
                         MessageBox.Show("Порт связи занят или отсутствует.", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         break;
-                    case -3: // Неверный тип
+                    case DATA_NOT_DEFINE: // Неверный тип
                         MessageBox.Show("Данные для указанного типа прибора не определены.", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         break;
-                    case -2: // Ошибка контрольной суммы
+                    case CRC_ERROR: // Ошибка контрольной суммы
                         MessageBox.Show("Ошибка контрольной суммы.", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         break;
-                    case -1: // Устройство не отвечает
+                    case DEVICE_NOT_ANSWE: // Устройство не отвечает
                         MessageBox.Show("Устройство не отвечает.", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         break;
-                    case 0: // Порт занят
+                    case PORT_BUSY: // Порт занят
                         MessageBox.Show("Порт занят.", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                         break;
                     //--------------------------------------------------------------------------------

@@ -25,7 +25,7 @@ namespace vd3
                 int a = 0;
                 // A new port is opened for each write, so nothing else may hold frmMain.devName
                 // open while this runs, or Open throws and is logged below.
-                port = new SerialPort(frmMain.devName, BAUDRATE, Parity.None, 8, StopBits.One);
+                port = new SerialPort(frmMain.devName, BAUDRATE, Parity.None, BITSDATA, StopBits.One);
                 
                 port.Open();
                
@@ -38,8 +38,8 @@ namespace vd3
                             // Changing any field length means changing numRegister too.
                             UInt16 startRegister = 4000;
                             UInt16 numRegister = 12;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
@@ -49,28 +49,28 @@ namespace vd3
                             // page may go above 127 registers.
                             messageBytes[a++] = (byte)(numRegister * 2);
                             messageBytes[a++] = 0;
-                            messageBytes[a++] = (byte)DevMCU.Code;
+                            messageBytes[a++] = DevMCU.Code;
                             for (int I = 0; I < 4; I++)
                             {
                                 // The odd element goes first, so each pair of array entries goes
                                 // out as one register in swapped order. Element 1 is sent before
                                 // element 0.
-                                messageBytes[a++] = (byte)DevMCU.Number[I*2 + 1];
-                                messageBytes[a++] = (byte)DevMCU.Number[I*2];
+                                messageBytes[a++] = DevMCU.Number[I*2 + 1];
+                                messageBytes[a++] = DevMCU.Number[I*2];
                             }
                             for (int I = 0; I < 3; I++)
                             {
-                                messageBytes[a++] = (byte)DevMCU.Version[I*2 + 1];
-                                messageBytes[a++] = (byte)DevMCU.Version[I*2];
+                                messageBytes[a++] = DevMCU.Version[I*2 + 1];
+                                messageBytes[a++] = DevMCU.Version[I*2];
                             }
                             for (int I = 0; I < 3; I++)
                             {
-                                messageBytes[a++] = (byte)DevMCU.DateInit[I*2 + 1];
-                                messageBytes[a++] = (byte)DevMCU.DateInit[I*2];
+                                messageBytes[a++] = DevMCU.DateInit[I*2 + 1];
+                                messageBytes[a++] = DevMCU.DateInit[I*2];
                             }
                             
-                            messageBytes[a++] = (byte)DevMCU.Status[1];
-                            messageBytes[a++] = (byte)DevMCU.Status[0];
+                            messageBytes[a++] = DevMCU.Status[1];
+                            messageBytes[a++] = DevMCU.Status[0];
                             // The CRC covers everything from the address byte up to here. It is
                             // appended low byte first, the order Modbus RTU puts on the wire.
                             short CRCFull = CRC16_2(messageBytes, a);
@@ -91,8 +91,8 @@ namespace vd3
                             // ids, 4 adders, a zero pad byte and 3 link bytes.
                             UInt16 startRegister = 4100;
                             UInt16 numRegister = 8;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
@@ -147,8 +147,8 @@ namespace vd3
                                 Union Val;
                                 Val = new Union();
 
-                                messageBytes[a++] = (byte)(ADDRESS);
-                                messageBytes[a++] = (byte)(16);
+                                messageBytes[a++] = ADDRESS;
+                                messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                                 messageBytes[a++] = (byte)(startRegister >> 8);
                                 messageBytes[a++] = (byte)(startRegister);
                                 messageBytes[a++] = (byte)(numRegister >> 8);
@@ -202,10 +202,10 @@ namespace vd3
                                         // byte4, byte3. Every float on every page uses this same
                                         // order, and the unit decodes them all the same way, so
                                         // change it everywhere or nowhere.
-                                        messageBytes[a++] = (byte)Val.byte2;
-                                        messageBytes[a++] = (byte)Val.byte1;
-                                        messageBytes[a++] = (byte)Val.byte4;
-                                        messageBytes[a++] = (byte)Val.byte3;
+                                        messageBytes[a++] = Val.byte2;
+                                        messageBytes[a++] = Val.byte1;
+                                        messageBytes[a++] = Val.byte4;
+                                        messageBytes[a++] = Val.byte3;
                                     }
                                 }
                                 else if (DevMCU.Code == 3)
@@ -220,10 +220,10 @@ namespace vd3
                                             case 1: Val.fValue = DevMCU.CompPar.Tcw; break;
                                             case 2: Val.fValue = DevMCU.CompPar.Pcw; break;
                                         }
-                                        messageBytes[a++] = (byte)Val.byte2;
-                                        messageBytes[a++] = (byte)Val.byte1;
-                                        messageBytes[a++] = (byte)Val.byte4;
-                                        messageBytes[a++] = (byte)Val.byte3;
+                                        messageBytes[a++] = Val.byte2;
+                                        messageBytes[a++] = Val.byte1;
+                                        messageBytes[a++] = Val.byte4;
+                                        messageBytes[a++] = Val.byte3;
                                     }
                                 }
                                 else
@@ -245,10 +245,10 @@ namespace vd3
                                             case 2: Val.fValue = DevMCU.CompWater.ConstRoChannel2; break;
                                             case 3: Val.fValue = DevMCU.CompWater.ConstRoChannel3; break;
                                         }
-                                        messageBytes[a++] = (byte)Val.byte2;
-                                        messageBytes[a++] = (byte)Val.byte1;
-                                        messageBytes[a++] = (byte)Val.byte4;
-                                        messageBytes[a++] = (byte)Val.byte3;
+                                        messageBytes[a++] = Val.byte2;
+                                        messageBytes[a++] = Val.byte1;
+                                        messageBytes[a++] = Val.byte4;
+                                        messageBytes[a++] = Val.byte3;
                                     }
                                 }
                                 short CRCFull = CRC16_2(messageBytes, a);
@@ -268,8 +268,8 @@ namespace vd3
                             // fixed order.
                             UInt16 startRegister = 4300;
                             UInt16 numRegister = 24;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
@@ -295,10 +295,10 @@ namespace vd3
                                     case 10: Val.fValue = DevMCU.Pmin; break;
                                     case 11: Val.fValue = DevMCU.Pmax; break;
                                 }
-                                messageBytes[a++] = (byte)Val.byte2;
-                                messageBytes[a++] = (byte)Val.byte1;
-                                messageBytes[a++] = (byte)Val.byte4;
-                                messageBytes[a++] = (byte)Val.byte3;
+                                messageBytes[a++] = Val.byte2;
+                                messageBytes[a++] = Val.byte1;
+                                messageBytes[a++] = Val.byte4;
+                                messageBytes[a++] = Val.byte3;
                             }
 
                             short CRCFull = CRC16_2(messageBytes, a);
@@ -316,8 +316,8 @@ namespace vd3
                             // 48 more, for 50 in all.
                             UInt16 startRegister = 4400;
                             UInt16 numRegister = 50;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
@@ -367,10 +367,10 @@ namespace vd3
                                     case 22: Val.fValue = DevMCU.Val4mA_AIN3; break;
                                     case 23: Val.fValue = DevMCU.Val20mA_AIN3; break;
                                 }
-                                messageBytes[a++] = (byte)Val.byte2;
-                                messageBytes[a++] = (byte)Val.byte1;
-                                messageBytes[a++] = (byte)Val.byte4;
-                                messageBytes[a++] = (byte)Val.byte3;
+                                messageBytes[a++] = Val.byte2;
+                                messageBytes[a++] = Val.byte1;
+                                messageBytes[a++] = Val.byte4;
+                                messageBytes[a++] = Val.byte3;
                             }
 
                             short CRCFull = CRC16_2(messageBytes, a);
@@ -388,8 +388,8 @@ namespace vd3
                             // more, for 12 in all.
                             UInt16 startRegister = 4500;
                             UInt16 numRegister = 12;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
@@ -414,10 +414,10 @@ namespace vd3
                                     case 3: Val.fValue = DevMCU.DogP; break;
                                     case 4: Val.fValue = DevMCU.DogQ; break;
                                 }
-                                messageBytes[a++] = (byte)Val.byte2;
-                                messageBytes[a++] = (byte)Val.byte1;
-                                messageBytes[a++] = (byte)Val.byte4;
-                                messageBytes[a++] = (byte)Val.byte3;
+                                messageBytes[a++] = Val.byte2;
+                                messageBytes[a++] = Val.byte1;
+                                messageBytes[a++] = Val.byte4;
+                                messageBytes[a++] = Val.byte3;
                             }
 
                             short CRCFull = CRC16_2(messageBytes, a);
@@ -436,8 +436,8 @@ namespace vd3
                             // the stop bits and parity together.
                             UInt16 startRegister = 4600;
                             UInt16 numRegister = 4;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
@@ -470,17 +470,17 @@ namespace vd3
                             // DateReport, 6 hold the date parts and 1 holds ControlReset.
                             UInt16 startRegister = 4700;
                             UInt16 numRegister = 9;
-                            messageBytes[a++] = (byte)(ADDRESS);
-                            messageBytes[a++] = (byte)(16);
+                            messageBytes[a++] = ADDRESS;
+                            messageBytes[a++] = WRITE_MULTIPLE_REGISTERS;
                             messageBytes[a++] = (byte)(startRegister >> 8);
                             messageBytes[a++] = (byte)(startRegister);
                             messageBytes[a++] = (byte)(numRegister >> 8);
                             messageBytes[a++] = (byte)(numRegister);
                             messageBytes[a++] = (byte)(numRegister * 2);
                             messageBytes[a++] = 0;
-                            messageBytes[a++] = (byte)DevMCU.Mode;
-                            messageBytes[a++] = (byte)DevMCU.HourReport;
-                            messageBytes[a++] = (byte)DevMCU.DateReport; 
+                            messageBytes[a++] = DevMCU.Mode;
+                            messageBytes[a++] = DevMCU.HourReport;
+                            messageBytes[a++] = DevMCU.DateReport; 
                             
                             for (int I = 0; I < 6; I++)
                             {
@@ -492,8 +492,8 @@ namespace vd3
                             }
                             // ControlReset is sent element 1 first, the same swapped pair order as
                             // Status.
-                            messageBytes[a++] = (byte)DevMCU.ControlReset[1];
-                            messageBytes[a++] = (byte)DevMCU.ControlReset[0];
+                            messageBytes[a++] = DevMCU.ControlReset[1];
+                            messageBytes[a++] = DevMCU.ControlReset[0];
 
                             short CRCFull = CRC16_2(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;

@@ -190,10 +190,10 @@ namespace vd3
 								if (DevMCU.ChanelMD) DevMCU.IdMD = Buf[9];
 								if (DevMCU.ChanelP) DevMCU.IdP = Buf[10];
 
-								DevMCU.AdderT = (byte)(Buf[11]);
-								DevMCU.AdderF = (byte)(Buf[12]);
-								DevMCU.AdderMD = (byte)(Buf[13]);
-								DevMCU.AdderP = (byte)(Buf[14]);
+								DevMCU.AdderT = Buf[11];
+								DevMCU.AdderF = Buf[12];
+								DevMCU.AdderMD = Buf[13];
+								DevMCU.AdderP = Buf[14];
 
 								DevMCU.CodeSpeed = Buf[16];
 								DevMCU.CodeParity = Buf[18];
