@@ -130,11 +130,11 @@ namespace vd3 {
                     // контрольная сумма
                     int calc_sum = frmMain.CRC16_2(cb, 13);
                     // The low byte of the CRC goes first, e.g. 0x1234 is sent as 34 12.
-                    byte hb = (byte)calc_sum;
-                    calc_sum >>= 8;
                     byte lb = (byte)calc_sum;
-                    cb[13] = hb;
-                    cb[14] = lb;
+                    calc_sum >>= 8;
+                    byte hb = (byte)calc_sum;
+                    cb[13] = lb;
+                    cb[14] = hb;
 
                     if (frmMain.fLog) {
                         string s = "";

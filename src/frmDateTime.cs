@@ -29,10 +29,10 @@ namespace vd3 {
 				cb[5] = 3;         //Код для чтения настоящего времени
 				// CRC over the 6 header bytes, low byte first: 0x1234 is sent as 34 12.
 				int calc_sum = frmMain.CRC16_2(cb, 6);
-				byte hb = (byte)calc_sum; calc_sum >>= 8;
-				byte lb = (byte)calc_sum;
-				cb[6] = hb;
-				cb[7] = lb;
+				byte lb = (byte)calc_sum; calc_sum >>= 8;
+				byte hb = (byte)calc_sum;
+				cb[6] = lb;
+				cb[7] = hb;
 
 				if (frmMain.fLog) {
 					string s = "";
@@ -105,10 +105,10 @@ namespace vd3 {
 				cb[4] = 0;         //Количество для архивного времени. Если настоящее время то 0
 				cb[5] = 3;         //Код для чтения настоящего времени
 				int calc_sum = frmMain.CRC16_2(cb, 6);
-				byte hb = (byte)calc_sum; calc_sum >>= 8;
-				byte lb = (byte)calc_sum;
-				cb[6] = hb;
-				cb[7] = lb;
+				byte lb = (byte)calc_sum; calc_sum >>= 8;
+				byte hb = (byte)calc_sum;
+				cb[6] = lb;
+				cb[7] = hb;
 
 				if (frmMain.fLog) {
 					string s = "";
@@ -191,12 +191,12 @@ namespace vd3 {
 				cb[14] = 0x03;    //ETX
 
 				calc_sum = frmMain.CRC16_1(cb, 6, 14);
-				hb = (byte)calc_sum; calc_sum >>= 8;
-				lb = (byte)calc_sum;
+				lb = (byte)calc_sum; calc_sum >>= 8;
+				hb = (byte)calc_sum;
 
 				// The high byte of the CRC goes first here: 0x1234 is sent as 12 34, then CR LF.
-				cb[15] = lb;
-				cb[16] = hb;
+				cb[15] = hb;
+				cb[16] = lb;
 				cb[17] = 0x0D;
 				cb[18] = 0x0A;
 
@@ -244,11 +244,11 @@ namespace vd3 {
 				cb[14] = (byte)int.Parse(ts[2]); // секунды
 
 				calc_sum = frmMain.CRC16_2(cb, 15);
-				hb = (byte)calc_sum; calc_sum >>= 8;
-				lb = (byte)calc_sum;
+				lb = (byte)calc_sum; calc_sum >>= 8;
+				hb = (byte)calc_sum;
 				// The low byte of the CRC goes first, as in every Modbus RTU frame.
-				cb[15] = hb;
-				cb[16] = lb;
+				cb[15] = lb;
+				cb[16] = hb;
 
 				if (frmMain.fLog) {
 					s = "";
