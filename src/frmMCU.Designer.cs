@@ -383,7 +383,7 @@ namespace vd3
             #endregion DefaultVar()
         }
         #endregion MCU
-        #region MyRegion
+        #region Column widths
         private void lstMCU_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e)
         {
             // Column widths are fixed: every resize is cancelled and the current width is kept.

@@ -9,8 +9,8 @@ namespace vd3
     {
         private void lstMCU_MouseDoubleClick(Object sender, MouseEventArgs e)
         {
-            string[] valueFirst = { "счётчик пара", "счётчик газа", "счётчик воды" };
-            string[] valueFirst_1 = { "нефтяной газ (МР113)", "нефтяной газ (МР273)",
+            string[] valueMeterType = { "счётчик пара", "счётчик газа", "счётчик воды" };
+            string[] valueMediumType = { "нефтяной газ (МР113)", "нефтяной газ (МР273)",
                     "природный газ (ГОСТ 30319.2-2015)", "природный газ (ГОСТ 30319.3-2015)", "природный газ (ГОСТ Р8.662-2009)",
                     "технический газ (МР118)", "технический газ (МР135)", "воздух (МР242)", "кислород (МР134)", "азот (МР134)",
                     "аргон (МР134)", "ацетилен (МР134)", "углекислый газ (МР134)",
@@ -51,7 +51,7 @@ namespace vd3
                     if (lstMCU.SelectedIndices[0] == 0)
                     {
                         cmbValue.Items.Clear();
-                        cmbValue.Items.AddRange(valueFirst);
+                        cmbValue.Items.AddRange(valueMeterType);
                         // Subitem bounds are relative to the list, while the editors sit on the
                         // form, so the list's Left/Top are added. The same offset is used for
                         // every editor below.
@@ -172,7 +172,7 @@ namespace vd3
                         cmbValue.Items.Clear();
                         // Only row 0 selects the medium. Every other row on this page is a
                         // floating-point value.
-                        cmbValue.Items.AddRange(valueFirst_1);
+                        cmbValue.Items.AddRange(valueMediumType);
                         cmbValue.SetBounds(x + lstMCU.Left, this.CurrentSubItem.Bounds.Top + lstMCU.Top, width, CurrentSubItem.Bounds.Height);
                         cmbValue.Text = this.CurrentSubItem.Text;//это текст из итема текущего
                         cmbValue.Show();

@@ -549,12 +549,12 @@ namespace vd3
             // port while this one is running.
             btnRead.Enabled = false;
             btnWrite.Enabled = false;
-            Thread Tmp;
+            Thread thread;
             // The read runs off the UI thread because every exchange blocks for at least half a
             // second.
-            Tmp = new Thread(ReadFromMCU);
-            Tmp.Priority = ThreadPriority.Normal;
-            Tmp.Start();
+            thread = new Thread(ReadFromMCU);
+            thread.Priority = ThreadPriority.Normal;
+            thread.Start();
         }
     }
 }

@@ -586,29 +586,29 @@ namespace vd3
 				this.DevMCU.DateReport = (byte)int.Parse(this.lstMCU.Items[1].SubItems[1].Text);
 				this.DevMCU.HourReport = (byte)int.Parse(this.lstMCU.Items[2].SubItems[1].Text);
 				// The clock row is read as "hh:mm:ss dd.mm.yy": the part before the space is split
-				// on ':' and the part after it on '.'. A value with no space makes array[1] throw
+				// on ':' and the part after it on '.'. A value with no space makes clock[1] throw
 				// IndexOutOfRange.
-				string[] array = this.lstMCU.Items[3].SubItems[1].Text.Split(new char[]
+				string[] clock = this.lstMCU.Items[3].SubItems[1].Text.Split(new char[]
 				{
 					' '
 				});
-				string[] array2 = array[0].Split(new char[]
+				string[] time = clock[0].Split(new char[]
 				{
 					':'
 				});
-				string[] array3 = array[1].Split(new char[]
+				string[] date = clock[1].Split(new char[]
 				{
 					'.'
 				});
 				// CurrentDate is stored seconds first: [0]=seconds, [1]=minutes, [2]=hours, then
 				// [3]=day, [4]=month, [5]=year. For "14:05:30 21.03.24", that gives {30, 5, 14,
 				// 21, 3, 24}.
-				this.DevMCU.CurrentDate[0] = (short)int.Parse(array2[2]);
-				this.DevMCU.CurrentDate[1] = (short)int.Parse(array2[1]);
-				this.DevMCU.CurrentDate[2] = (short)int.Parse(array2[0]);
-				this.DevMCU.CurrentDate[3] = (short)int.Parse(array3[0]);
-				this.DevMCU.CurrentDate[4] = (short)int.Parse(array3[1]);
-				this.DevMCU.CurrentDate[5] = (short)int.Parse(array3[2]);
+				this.DevMCU.CurrentDate[0] = (short)int.Parse(time[2]);
+				this.DevMCU.CurrentDate[1] = (short)int.Parse(time[1]);
+				this.DevMCU.CurrentDate[2] = (short)int.Parse(time[0]);
+				this.DevMCU.CurrentDate[3] = (short)int.Parse(date[0]);
+				this.DevMCU.CurrentDate[4] = (short)int.Parse(date[1]);
+				this.DevMCU.CurrentDate[5] = (short)int.Parse(date[2]);
 				// ControlReset[0] is rebuilt as a bit mask from rows 5 to 8, with weights 1, 2, 4
 				// and 8. It must start at zero because the bits are added, not OR-ed. For example,
 				// rows 5 and 7 set to "1" give 1 + 4 = 5.
@@ -664,21 +664,21 @@ namespace vd3
 					// digit '7' becomes 0x37. Anything outside Latin-1 loses its high byte.
 					this.DevMCU.Number[i] = (byte)this.lstMCU.Items[1].SubItems[1].Text[i];
 				}
-				string[] array4 = this.lstMCU.Items[3].SubItems[1].Text.Split(new char[]
+				string[] date = this.lstMCU.Items[3].SubItems[1].Text.Split(new char[]
 				{
 					'.'
 				});
 				// DateInit is filled only at indexes 3 to 5 (day, month, year) from "dd.mm.yyyy".
 				// Indexes 0 to 2 are left as they are.
-				this.DevMCU.DateInit[3] = (byte)int.Parse(array4[0]);
-				this.DevMCU.DateInit[4] = (byte)int.Parse(array4[1]);
+				this.DevMCU.DateInit[3] = (byte)int.Parse(date[0]);
+				this.DevMCU.DateInit[4] = (byte)int.Parse(date[1]);
 				// Keeps only the last two digits of the year, so "2024" becomes "24". A one-digit
 				// year is left as it is.
-				while (array4[2].Length > 2)
+				while (date[2].Length > 2)
 				{
-					array4[2] = array4[2].Substring(1, array4[2].Length - 1);
+					date[2] = date[2].Substring(1, date[2].Length - 1);
 				}
-				this.DevMCU.DateInit[5] = (byte)int.Parse(array4[2]);
+				this.DevMCU.DateInit[5] = (byte)int.Parse(date[2]);
 				break;
 			}
 			}
