@@ -128,7 +128,7 @@ namespace vd3 {
                     cb[12] = frmMain.HH;
 
                     // контрольная сумма
-                    int calc_sum = frmMain.CRC16_2(cb, 13);
+                    int calc_sum = frmMain.CRC16Modbus(cb, 13);
                     // The low byte of the CRC goes first, e.g. 0x1234 is sent as 34 12.
                     byte lb = (byte)calc_sum;
                     calc_sum >>= 8;

@@ -28,7 +28,7 @@ namespace vd3 {
 				cb[4] = 0;         //Количество для архивного времени. Если настоящее время то 0
 				cb[5] = 3;         //Код для чтения настоящего времени
 				// CRC over the 6 header bytes, low byte first: 0x1234 is sent as 34 12.
-				int calc_sum = frmMain.CRC16_2(cb, 6);
+				int calc_sum = frmMain.CRC16Modbus(cb, 6);
 				byte lb = (byte)calc_sum; calc_sum >>= 8;
 				byte hb = (byte)calc_sum;
 				cb[6] = lb;
@@ -104,7 +104,7 @@ namespace vd3 {
 				cb[3] = 0;         //Адрес для архивного
 				cb[4] = 0;         //Количество для архивного времени. Если настоящее время то 0
 				cb[5] = 3;         //Код для чтения настоящего времени
-				int calc_sum = frmMain.CRC16_2(cb, 6);
+				int calc_sum = frmMain.CRC16Modbus(cb, 6);
 				byte lb = (byte)calc_sum; calc_sum >>= 8;
 				byte hb = (byte)calc_sum;
 				cb[6] = lb;
@@ -190,7 +190,7 @@ namespace vd3 {
 				cb[13] = 0x10;    //DLE
 				cb[14] = 0x03;    //ETX
 
-				calc_sum = frmMain.CRC16_1(cb, 6, 14);
+				calc_sum = frmMain.CRC16Ccitt(cb, 6, 14);
 				lb = (byte)calc_sum; calc_sum >>= 8;
 				hb = (byte)calc_sum;
 
@@ -243,7 +243,7 @@ namespace vd3 {
 				cb[13] = 0xFF;
 				cb[14] = (byte)int.Parse(ts[2]); // секунды
 
-				calc_sum = frmMain.CRC16_2(cb, 15);
+				calc_sum = frmMain.CRC16Modbus(cb, 15);
 				lb = (byte)calc_sum; calc_sum >>= 8;
 				hb = (byte)calc_sum;
 				// The low byte of the CRC goes first, as in every Modbus RTU frame.

@@ -73,7 +73,7 @@ namespace vd3
                             messageBytes[a++] = DevMCU.Status[0];
                             // The CRC covers everything from the address byte up to here. It is
                             // appended low byte first, the order Modbus RTU puts on the wire.
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);                            
                             port.Write(messageBytes, 0, a);
@@ -120,7 +120,7 @@ namespace vd3
                             messageBytes[a++] = (byte)(DevMCU.CodeStop - 1);
                             messageBytes[a++] = DevMCU.CodeParity;
 
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);                            
                             port.Write(messageBytes, 0, a);
@@ -251,7 +251,7 @@ namespace vd3
                                         messageBytes[a++] = Val.byte3;
                                     }
                                 }
-                                short CRCFull = CRC16_2(messageBytes, a);
+                                short CRCFull = CRC16Modbus(messageBytes, a);
                                 messageBytes[a++] = (byte)CRCFull;
                                 messageBytes[a++] = (byte)(CRCFull >> 8);                                
                                 port.Write(messageBytes, 0, a);
@@ -301,7 +301,7 @@ namespace vd3
                                 messageBytes[a++] = Val.byte3;
                             }
 
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);
                             port.Write(messageBytes, 0, a);
@@ -373,7 +373,7 @@ namespace vd3
                                 messageBytes[a++] = Val.byte3;
                             }
 
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);                            
                             port.Write(messageBytes, 0, a);
@@ -420,7 +420,7 @@ namespace vd3
                                 messageBytes[a++] = Val.byte3;
                             }
 
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);                            
                             port.Write(messageBytes, 0, a);
@@ -455,7 +455,7 @@ namespace vd3
                             messageBytes[a++] = (byte)(DevMCU.StopBits - 1);
                             messageBytes[a++] = DevMCU.Parity;
 
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);                            
                             port.Write(messageBytes, 0, a);
@@ -495,7 +495,7 @@ namespace vd3
                             messageBytes[a++] = DevMCU.ControlReset[1];
                             messageBytes[a++] = DevMCU.ControlReset[0];
 
-                            short CRCFull = CRC16_2(messageBytes, a);
+                            short CRCFull = CRC16Modbus(messageBytes, a);
                             messageBytes[a++] = (byte)CRCFull;
                             messageBytes[a++] = (byte)(CRCFull >> 8);                            
                             port.Write(messageBytes, 0, a);

@@ -49,7 +49,7 @@ namespace vd3
 		/// Standard Modbus RTU CRC-16: start at 0xFFFF, reflected polynomial 0xA001, computed over
 		/// the first L bytes. The caller sends it low byte first, which the standard frame expects.
 		/// </summary>
-		public static Int16 CRC16_2(Byte[] Buf, int L)
+		public static Int16 CRC16Modbus(Byte[] Buf, int L)
 		{
 			var crc = 0xFFFF;
 			for (var pos = 0; pos < L; pos++)
@@ -105,7 +105,7 @@ namespace vd3
 						Buf[Len++] = (byte)(Adr);
 						Buf[Len++] = (byte)(Num >> 8);
 						Buf[Len++] = (byte)(Num);
-						CRC = CRC16_2(Buf, Len);
+						CRC = CRC16Modbus(Buf, Len);
 						Buf[Len++] = (byte)(CRC);
 						Buf[Len++] = (byte)(CRC >> 8);
 						DevPort.Write(Buf, 0, Len);
@@ -122,7 +122,7 @@ namespace vd3
 							// negative and throw, which ends up in the catch block. A reply that is
 							// not the registers asked for, such as an exception reply (function
 							// 0x83), is reported as CRC_ERROR too.
-							CRC = CRC16_2(Buf, Len - 2);
+							CRC = CRC16Modbus(Buf, Len - 2);
 							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								// Reply layout: address, function and byte count occupy bytes 0 to
@@ -167,7 +167,7 @@ namespace vd3
 						Buf[Len++] = (byte)(Adr);
 						Buf[Len++] = (byte)(Num >> 8);
 						Buf[Len++] = (byte)(Num);
-						CRC = CRC16_2(Buf, Len);
+						CRC = CRC16Modbus(Buf, Len);
 						Buf[Len++] = (byte)(CRC);
 						Buf[Len++] = (byte)(CRC >> 8);
 						DevPort.Write(Buf, 0, Len);
@@ -176,7 +176,7 @@ namespace vd3
 						if (Len > 0)
 						{
 							DevPort.Read(Buf, 0, Len);
-							CRC = CRC16_2(Buf, Len - 2);
+							CRC = CRC16Modbus(Buf, Len - 2);
 							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								// A channel's Id is updated only when that channel is enabled. A
@@ -231,7 +231,7 @@ namespace vd3
 							Buf[Len++] = (byte)(Adr);
 							Buf[Len++] = (byte)(Num >> 8);
 							Buf[Len++] = (byte)(Num);
-							CRC = CRC16_2(Buf, Len);
+							CRC = CRC16Modbus(Buf, Len);
 							Buf[Len++] = (byte)(CRC);
 							Buf[Len++] = (byte)(CRC >> 8);
 							DevPort.Write(Buf, 0, Len);
@@ -242,7 +242,7 @@ namespace vd3
 							if (Len > 0)
 							{
 								DevPort.Read(Buf, 0, Len);
-								CRC = CRC16_2(Buf, Len - 2);
+								CRC = CRC16Modbus(Buf, Len - 2);
 								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 								{
 									if (DevMCU.Code == 2)
@@ -362,7 +362,7 @@ namespace vd3
 							Buf[Len++] = (byte)(Adr);
 							Buf[Len++] = (byte)(Num >> 8);
 							Buf[Len++] = (byte)(Num);
-							CRC = CRC16_2(Buf, Len);
+							CRC = CRC16Modbus(Buf, Len);
 							Buf[Len++] = (byte)(CRC);
 							Buf[Len++] = (byte)(CRC >> 8);
 							DevPort.Write(Buf, 0, Len);
@@ -371,7 +371,7 @@ namespace vd3
 							if (Len > 0)
 							{
 								DevPort.Read(Buf, 0, Len);
-								CRC = CRC16_2(Buf, Len - 2);
+								CRC = CRC16Modbus(Buf, Len - 2);
 								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 								{
 									for (int i = 0; i < 12; i++)
@@ -418,7 +418,7 @@ namespace vd3
 							Buf[Len++] = (byte)(Adr);
 							Buf[Len++] = (byte)(Num >> 8);
 							Buf[Len++] = (byte)(Num);
-							CRC = CRC16_2(Buf, Len);
+							CRC = CRC16Modbus(Buf, Len);
 							Buf[Len++] = (byte)(CRC);
 							Buf[Len++] = (byte)(CRC >> 8);
 							DevPort.Write(Buf, 0, Len);
@@ -427,7 +427,7 @@ namespace vd3
 							if (Len > 0)
 							{
 								DevPort.Read(Buf, 0, Len);
-								CRC = CRC16_2(Buf, Len - 2);
+								CRC = CRC16Modbus(Buf, Len - 2);
 								if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 								{
 									DevMCU.TypeChannel1 = Buf[3];
@@ -489,7 +489,7 @@ namespace vd3
 						Buf[Len++] = (byte)(Adr);
 						Buf[Len++] = (byte)(Num >> 8);
 						Buf[Len++] = (byte)(Num);
-						CRC = CRC16_2(Buf, Len);
+						CRC = CRC16Modbus(Buf, Len);
 						Buf[Len++] = (byte)(CRC);
 						Buf[Len++] = (byte)(CRC >> 8);
 						DevPort.Write(Buf, 0, Len);
@@ -498,7 +498,7 @@ namespace vd3
 						if (Len > 0)
 						{
 							DevPort.Read(Buf, 0, Len);
-							CRC = CRC16_2(Buf, Len - 2);
+							CRC = CRC16Modbus(Buf, Len - 2);
 							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								if (Buf[3] == 1) DevMCU.bQ = true; else DevMCU.bQ = false;
@@ -540,7 +540,7 @@ namespace vd3
 						Buf[Len++] = (byte)(Adr);
 						Buf[Len++] = (byte)(Num >> 8);
 						Buf[Len++] = (byte)(Num);
-						CRC = CRC16_2(Buf, Len);
+						CRC = CRC16Modbus(Buf, Len);
 						Buf[Len++] = (byte)(CRC);
 						Buf[Len++] = (byte)(CRC >> 8);
 						DevPort.Write(Buf, 0, Len);
@@ -549,7 +549,7 @@ namespace vd3
 						if (Len > 0)
 						{
 							DevPort.Read(Buf, 0, Len);
-							CRC = CRC16_2(Buf, Len - 2);
+							CRC = CRC16Modbus(Buf, Len - 2);
 							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								DevMCU.Protocol = Buf[4];
@@ -581,7 +581,7 @@ namespace vd3
 						Buf[Len++] = (byte)(Adr);
 						Buf[Len++] = (byte)(Num >> 8);
 						Buf[Len++] = (byte)(Num);
-						CRC = CRC16_2(Buf, Len);
+						CRC = CRC16Modbus(Buf, Len);
 						Buf[Len++] = (byte)(CRC);
 						Buf[Len++] = (byte)(CRC >> 8);
 						DevPort.Write(Buf, 0, Len);
@@ -590,7 +590,7 @@ namespace vd3
 						if (Len > 0)
 						{
 							DevPort.Read(Buf, 0, Len);
-							CRC = CRC16_2(Buf, Len - 2);
+							CRC = CRC16Modbus(Buf, Len - 2);
 							if ((byte)(CRC) == Buf[Len - 2] && (byte)(CRC >> 8) == Buf[Len - 1] && Buf[1] == READ_HOLDING_REGISTERS && Buf[2] == Num * 2)
 							{
 								DevMCU.Mode = Buf[4];

@@ -74,14 +74,14 @@ namespace vd3 {
 		/// <summary>
 		/// Modbus RTU CRC of the first len bytes, the one frmMCU computes, as an unsigned value.
 		/// </summary>
-		public static int CRC16_2(byte[] buf, int len) {
-			return frmMCU.CRC16_2(buf, len) & 0xFFFF;
+		public static int CRC16Modbus(byte[] buf, int len) {
+			return frmMCU.CRC16Modbus(buf, len) & 0xFFFF;
 		}
 
 		/// <summary>
 		/// CRC-16/CCITT (polynomial 0x1021, initial value 0) over buf[start..end] inclusive.
 		/// </summary>
-		public static int CRC16_1(byte[] buf, int start, int end) {
+		public static int CRC16Ccitt(byte[] buf, int start, int end) {
 			int crc = 0;
 			for (int pos = start; pos <= end; pos++) {
 				crc ^= buf[pos] << 8;
@@ -230,7 +230,7 @@ namespace vd3 {
 						lock (LogString) LogString.Add(DateTime.Now.ToString() + "    Устройство не отвечает.");
 						break;
 					}
-					int crc = CRC16_2(cb, c_buf - 2);
+					int crc = CRC16Modbus(cb, c_buf - 2);
 					if ((byte)crc != cb[c_buf - 2] || (byte)(crc >> 8) != cb[c_buf - 1] || cb[1] != 0x03 || cb[2] != 2 + 4 * n) {
 						lock (LogString) LogString.Add(DateTime.Now.ToString() + "    Ошибка контрольной суммы.");
 						break;
@@ -262,7 +262,7 @@ namespace vd3 {
 		/// answer over cb. Returns the number of bytes read.
 		/// </summary>
 		private static int Exchange(SerialPort port, byte[] cb, int len, string what) {
-			int calc_sum = CRC16_2(cb, len);
+			int calc_sum = CRC16Modbus(cb, len);
 			cb[len++] = (byte)calc_sum;
 			cb[len++] = (byte)(calc_sum >> 8);
 			if (fLog) lock (LogString) LogString.Add(DateTime.Now.ToString() + "    " + what + "   " + BitConverter.ToString(cb, 0, len).Replace("-", "") + ".");

@@ -56,7 +56,7 @@ namespace vd3.Tests
 		/// <summary>frame followed by its Modbus CRC, low byte first.</summary>
 		public static byte[] Crc(params byte[] frame)
 		{
-			int crc = frmMain.CRC16_2(frame, frame.Length);
+			int crc = frmMain.CRC16Modbus(frame, frame.Length);
 			return frame.Concat(new[] { (byte)crc, (byte)(crc >> 8) }).ToArray();
 		}
 

@@ -55,9 +55,9 @@ namespace vd3.Tests
 		[Fact]
 		public void Checksums()
 		{
-			Assert.Equal(0xCDC5, frmMain.CRC16_2(new byte[] { 0x01, 0x03, 0x00, 0x00, 0x00, 0x0A }, 6));
+			Assert.Equal(0xCDC5, frmMain.CRC16Modbus(new byte[] { 0x01, 0x03, 0x00, 0x00, 0x00, 0x0A }, 6));
 			byte[] ascii = System.Text.Encoding.ASCII.GetBytes("x123456789");
-			Assert.Equal(0x31C3, frmMain.CRC16_1(ascii, 1, 9));
+			Assert.Equal(0x31C3, frmMain.CRC16Ccitt(ascii, 1, 9));
 		}
 	}
 }

@@ -66,12 +66,12 @@ namespace vd3.Stub
 			string hex = BitConverter.ToString(f).Replace("-", "");
 			if (f.Length >= 19 && f[0] == 0x10 && f[1] == 0x60)
 			{
-				int crc = frmMain.CRC16_1(f, 6, 14);
+				int crc = frmMain.CRC16Ccitt(f, 6, 14);
 				if (f[15] != (byte)(crc >> 8) || f[16] != (byte)crc) return Log(hex, "protocol 0: bad CRC, ignored");
 				SetClock(new DateTime(2000 + f[7], f[8], f[9], f[10], f[11], f[12]));
 				return Log(hex, "protocol 0: clock set to " + Clock());
 			}
-			int sum = frmMain.CRC16_2(f, f.Length - 2);
+			int sum = frmMain.CRC16Modbus(f, f.Length - 2);
 			if (f[f.Length - 2] != (byte)sum || f[f.Length - 1] != (byte)(sum >> 8)) return Log(hex, "bad CRC, ignored");
 			int reg = f[2] << 8 | f[3], count = f[4] << 8 | f[5];
 			List<byte> a = new List<byte> { f[0], f[1] };
@@ -125,7 +125,7 @@ namespace vd3.Stub
 				a.AddRange(new byte[] { f[2], f[3], f[4], f[5] });
 			}
 			else return Log(hex, "function " + f[1] + " unknown, ignored");
-			int crcA = frmMain.CRC16_2(a.ToArray(), a.Count);
+			int crcA = frmMain.CRC16Modbus(a.ToArray(), a.Count);
 			a.Add((byte)crcA); a.Add((byte)(crcA >> 8));
 			Log(hex, did);
 			return a.ToArray();
