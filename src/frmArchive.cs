@@ -63,13 +63,11 @@ namespace vd3 {
                 // Takes the date part of the current-culture text and adds the chosen hour, e.g.
                 // "15.03.2024" and 7 give "15.03.2024 7:00:00". Hidden hour pickers are still read
                 // here.
-                string tmp = dtpDate1.Value.ToString();
-                string[] ts = tmp.Split(' ');
+                string[] ts = dtpDate1.Value.ToString().Split(' ');
                 string DataString = ts[0] + " " + nmrHour1.Value.ToString() + ":00:00";
                 frmMain.ArchiveDT1zone = DateTime.Parse(DataString);    // сохранение даты, включая час! (Чтобы можно было докачаться до данных)
 
-                tmp = dtpDate2.Value.ToString();
-                ts = tmp.Split(' ');
+                ts = dtpDate2.Value.ToString().Split(' ');
                 DataString = ts[0] + " " + nmrHour2.Value.ToString() + ":00:00";
                 frmMain.ArchiveDT2zone = DateTime.Parse(DataString);    // сохранение даты, включая час! (Чтобы можно было докачаться до данных)
 

@@ -175,14 +175,12 @@ namespace vd3 {
 				cb[6] = 1;        //Количество байт данных
 				// '.' is a literal in this custom format, so the split works in any culture. Bytes
 				// go year, month, day.
-				string tmp = dtpD.Value.ToString("dd.MM.yy");
-                string[] ts = Regex.Split(tmp, "\\.");
+				string[] ts = Regex.Split(dtpD.Value.ToString("dd.MM.yy"), "\\.");
 				cb[7] = (byte)int.Parse(ts[2]);
 				cb[8] = (byte)int.Parse(ts[1]);
 				cb[9] = (byte)int.Parse(ts[0]);
 				// InvariantCulture keeps ':' as the time separator the split relies on.
-				tmp = dtpT.Value.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-                ts = Regex.Split(tmp, ":");
+				ts = Regex.Split(dtpT.Value.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), ":");
 				cb[10] = (byte)int.Parse(ts[0]);
 				cb[11] = (byte)int.Parse(ts[1]);
 				cb[12] = (byte)int.Parse(ts[2]);
@@ -226,8 +224,7 @@ namespace vd3 {
 
 				// Needs a current-culture short date shaped dd.MM.yyyy: "15.03.2024" gives year
 				// 24, day 15, month 03.
-				string tmp = dtpD.Value.ToString();
-				string[] ts = Regex.Split(tmp, " ");
+				string[] ts = Regex.Split(dtpD.Value.ToString(), " ");
 				string ss = ts[0];
 				cb[7] = (byte)int.Parse(ss[8].ToString() + ss[9]); // год
 				cb[8] = 1;                          // день недели
@@ -235,8 +232,7 @@ namespace vd3 {
 				cb[10] = (byte)int.Parse(ss[3].ToString() + ss[4]); // месяц
 				// Takes the second space-separated token as H:mm:ss, e.g. "9:05:07" gives hour 9,
 				// minute 5, second 7.
-				tmp = dtpT.Value.ToString();
-				ts = Regex.Split(tmp, " ");
+				ts = Regex.Split(dtpT.Value.ToString(), " ");
 				ts = Regex.Split(ts[1], ":");
 				cb[11] = (byte)int.Parse(ts[1]); // минуты
 				cb[12] = (byte)int.Parse(ts[0]); // часы
